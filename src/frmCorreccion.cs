@@ -16,7 +16,6 @@ using LibreriaCadenaProduccion.INI;
 using LibreriaCadenaProduccion.Datos.Produccion;
 using LibreriaCadenaProduccion.Datos.Produccion.cadenaproduccion;
 using AxImgeditLibCtl;
-using AxScanLibCtl;
 using _DImgEditEvents_MouseUpEvent = AxImgeditLibCtl._DImgEditEvents_MouseUpEvent;
 using _DImgEditEvents_MouseUpEventHandler = AxImgeditLibCtl._DImgEditEvents_MouseUpEventHandler;
 
@@ -357,7 +356,7 @@ namespace correccionDigi
             }
         }
 
-        private static void ejecutarSentencia(string sentencia, string cadenaConexion, params SqlParameter[] parametros)
+        internal static void ejecutarSentencia(string sentencia, string cadenaConexion, params SqlParameter[] parametros)
         {
             using (var conexion = new SqlConnection(cadenaConexion))
             using (var cmd = new SqlCommand(sentencia, conexion))
@@ -719,7 +718,7 @@ namespace correccionDigi
                         // F - edicion FIP
                         if (grdDocumentos.CurrentRow is object)
                         {
-                            var frmEdicionFip = new frmEdicionFip(Conversions.ToString(grdDocumentos.CurrentRow.Cells["Hospital"].Value), Conversions.ToString(grdDocumentos.CurrentRow.Cells["NHC"].Value));
+                            var frmEdicionFip = new frmEdicionFip(frmContenedorMDI.oProyecto._nombreProyecto, Conversions.ToString(grdDocumentos.CurrentRow.Cells["NHC"].Value));
                             frmEdicionFip.ShowDialog();
                             fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
                         }
