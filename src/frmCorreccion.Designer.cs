@@ -48,7 +48,7 @@ namespace correccionDigi
             btnAnt = new System.Windows.Forms.Button();
             GroupBox2 = new System.Windows.Forms.GroupBox();
             CtrlBotonGrande1 = new LibreriaCadenaProduccion.Controles.Botones.CtrlBotonGrande();
-            grdDocumentos = new System.Windows.Forms.DataGridView();
+            grdDocumentos = new clsGridDocumentos();
             pnl_registro = new System.Windows.Forms.GroupBox();
             txtDatosPaciente = new System.Windows.Forms.TextBox();
             lblPaciente = new System.Windows.Forms.Label();

@@ -242,8 +242,8 @@ namespace correccionDigi
                 Text = My.MyProject.Forms.frmContenedorMDI.Text + (frmContenedorMDI.oLote._nombreCompleto + " Número Documentos " + dt_documentos.Rows.Count);
                 grdDocumentos.Columns["id_lote"].Visible = true;
                 grdDocumentos.Columns["id_lote"].Width = Conversions.ToInteger("40");
-                grdDocumentos.Columns["Pagina"].Visible = true;
-                grdDocumentos.Columns["Pagina"].Width = Conversions.ToInteger("40");
+                grdDocumentos.Columns["pagina"].Visible = true;
+                grdDocumentos.Columns["pagina"].Width = Conversions.ToInteger("40");
                 grdDocumentos.Columns["eliminada"].Visible = true;
                 grdDocumentos.Columns["eliminada"].Width = Conversions.ToInteger("60");
                 grdDocumentos.Columns["NomArchivo"].Visible = true;
@@ -256,22 +256,22 @@ namespace correccionDigi
                 grdDocumentos.Columns["nombre"].Visible = true;
                 grdDocumentos.Columns["nombre"].Width = Conversions.ToInteger("100");
 
-                grdDocumentos.Columns["apellido1"].Visible = true;
-                grdDocumentos.Columns["apellido1"].Width = Conversions.ToInteger("100");
+                grdDocumentos.Columns["APELLIDO1"].Visible = true;
+                grdDocumentos.Columns["APELLIDO1"].Width = Conversions.ToInteger("100");
 
-                grdDocumentos.Columns["apellido2"].Visible = true;
-                grdDocumentos.Columns["apellido2"].Width = Conversions.ToInteger("100");
+                grdDocumentos.Columns["APELLIDO2"].Visible = true;
+                grdDocumentos.Columns["APELLIDO2"].Width = Conversions.ToInteger("100");
                 // FIN
 
-                grdDocumentos.Columns["Girado"].Visible = true;
-                grdDocumentos.Columns["Girado"].Width = Conversions.ToInteger("60");
-                grdDocumentos.Columns["Id"].Visible = false;
-                grdDocumentos.Columns["Id"].Width = Conversions.ToInteger("20");
+                grdDocumentos.Columns["girado"].Visible = true;
+                grdDocumentos.Columns["girado"].Width = Conversions.ToInteger("60");
+                grdDocumentos.Columns["ID"].Visible = false;
+                grdDocumentos.Columns["ID"].Width = Conversions.ToInteger("20");
 
                 // INICIO CODIGO PROPIO PARA MARCAR INCIDENCIAS EN DIGI
                 grdDocumentos.Columns["Incidencia"].Visible = false;
-                grdDocumentos.Columns["Descripcion"].Visible = true;
-                grdDocumentos.Columns["Descripcion"].Width = Conversions.ToInteger("150");
+                grdDocumentos.Columns["descripcion"].Visible = true;
+                grdDocumentos.Columns["descripcion"].Width = Conversions.ToInteger("150");
                 grdDocumentos.Columns["VerificadoDigi"].Visible = false;
                 grdDocumentos.Columns["VerificadoDigi"].Width = Conversions.ToInteger("60");
                 grdDocumentos.Columns["CorregidoDigi"].Visible = false;
@@ -280,7 +280,7 @@ namespace correccionDigi
                 grdDocumentos.Columns["ID_incidencia"].Width = Conversions.ToInteger("60");
                 grdDocumentos.Columns["BarcodeDet"].Visible = false;
                 grdDocumentos.Columns["Corregida"].Visible = false;
-                grdDocumentos.Columns["Codigo"].Visible = false;
+                grdDocumentos.Columns["codigo"].Visible = false;
 
                 // FIN
 
@@ -688,7 +688,7 @@ namespace correccionDigi
                         {
                             if (File.Exists(ruta))
                             {
-                                System.Drawing.Image img = System.Drawing.Image.FromFile(ruta);
+                                System.Drawing.Image img = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(ruta)));
                                 var frmZoom = new frmZoom(ref img);
                                 frmZoom.ShowDialog();
                                 img.Dispose();

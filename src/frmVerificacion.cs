@@ -61,7 +61,7 @@ public class frmVerificacion : System.Windows.Forms.Form
         Label1 = new System.Windows.Forms.Label();
         Label2 = new System.Windows.Forms.Label();
         ListBox1 = new System.Windows.Forms.ListBox();
-        grdDocumentos = new System.Windows.Forms.DataGridView();
+        grdDocumentos = new clsGridDocumentos();
         GroupBox4 = new System.Windows.Forms.GroupBox();
         btnSig = new System.Windows.Forms.Button();
         btnAnt = new System.Windows.Forms.Button();
@@ -698,8 +698,8 @@ public class frmVerificacion : System.Windows.Forms.Form
             Text = correccionDigi.My.MyProject.Forms.frmContenedorMDI.Text + oLote._nombreCompleto + " Número Documentos " + dt_documentos.Rows.Count;
             grdDocumentos.Columns["id_lote"].Visible = true;
             grdDocumentos.Columns["id_lote"].Width = Convert.ToInt32("40");
-            grdDocumentos.Columns["Pagina"].Visible = true;
-            grdDocumentos.Columns["Pagina"].Width = Convert.ToInt32("40");
+            grdDocumentos.Columns["pagina"].Visible = true;
+            grdDocumentos.Columns["pagina"].Width = Convert.ToInt32("40");
             grdDocumentos.Columns["eliminada"].Visible = true;
             grdDocumentos.Columns["eliminada"].Width = Convert.ToInt32("60");
             grdDocumentos.Columns["NomArchivo"].Visible = true;
@@ -708,17 +708,17 @@ public class frmVerificacion : System.Windows.Forms.Form
             grdDocumentos.Columns["NHC"].Width = Convert.ToInt32("80");
             grdDocumentos.Columns["nombre"].Visible = true;
             grdDocumentos.Columns["nombre"].Width = Convert.ToInt32("100");
-            grdDocumentos.Columns["apellido1"].Visible = true;
-            grdDocumentos.Columns["apellido1"].Width = Convert.ToInt32("100");
-            grdDocumentos.Columns["apellido2"].Visible = true;
-            grdDocumentos.Columns["apellido2"].Width = Convert.ToInt32("100");
-            grdDocumentos.Columns["Girado"].Visible = true;
-            grdDocumentos.Columns["Girado"].Width = Convert.ToInt32("60");
-            grdDocumentos.Columns["Id"].Visible = false;
-            grdDocumentos.Columns["Id"].Width = Convert.ToInt32("20");
+            grdDocumentos.Columns["APELLIDO1"].Visible = true;
+            grdDocumentos.Columns["APELLIDO1"].Width = Convert.ToInt32("100");
+            grdDocumentos.Columns["APELLIDO2"].Visible = true;
+            grdDocumentos.Columns["APELLIDO2"].Width = Convert.ToInt32("100");
+            grdDocumentos.Columns["girado"].Visible = true;
+            grdDocumentos.Columns["girado"].Width = Convert.ToInt32("60");
+            grdDocumentos.Columns["ID"].Visible = false;
+            grdDocumentos.Columns["ID"].Width = Convert.ToInt32("20");
             grdDocumentos.Columns["Incidencia"].Visible = false;
-            grdDocumentos.Columns["Descripcion"].Visible = true;
-            grdDocumentos.Columns["Descripcion"].Width = Convert.ToInt32("150");
+            grdDocumentos.Columns["descripcion"].Visible = true;
+            grdDocumentos.Columns["descripcion"].Width = Convert.ToInt32("150");
             grdDocumentos.Columns["VerificadoDigi"].Visible = false;
             grdDocumentos.Columns["VerificadoDigi"].Width = Convert.ToInt32("60");
             grdDocumentos.Columns["CorregidoDigi"].Visible = false;
@@ -727,7 +727,7 @@ public class frmVerificacion : System.Windows.Forms.Form
             grdDocumentos.Columns["ID_incidencia"].Width = Convert.ToInt32("60");
             grdDocumentos.Columns["BarcodeDet"].Visible = false;
             grdDocumentos.Columns["Corregida"].Visible = false;
-            grdDocumentos.Columns["Codigo"].Visible = false;
+            grdDocumentos.Columns["codigo"].Visible = false;
             grdDocumentos.Columns["SEXO"].Visible = false;
             grdDocumentos.Columns["DNI"].Visible = false;
             // Sorting is disabled on every column so grid row indexes stay aligned with
@@ -936,7 +936,7 @@ public class frmVerificacion : System.Windows.Forms.Form
             {
                 if (File.Exists(imagen_completa))
                 {
-                    imagen = Image.FromFile(imagen_completa);
+                    imagen = Image.FromStream(new MemoryStream(File.ReadAllBytes(imagen_completa)));
                     zoom = new frmZoom(ref imagen);
                     zoom.ShowDialog();
                     imagen.Dispose();

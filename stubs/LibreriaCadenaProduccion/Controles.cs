@@ -9,7 +9,8 @@ namespace LibreriaCadenaProduccion.Controles.Botones
 {
     public class ctrlBotonPequenyo : UserControl
     {
-        private readonly Button boton = new Button { Dock = DockStyle.Fill };
+        // A small font, so that the text fits the 20-pixel buttons of the forms.
+        private readonly Button boton = new Button { Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericSansSerif, 7f) };
 
         public event EventHandler eClick;
 
