@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -12,11 +13,11 @@ namespace correccionDigi
         private List<DataRow> registros = new List<DataRow>();
         private int indice = -1;
 
-        /// <summary>Starts the cursor over these rows, standing on the first one.</summary>
+        /// <summary>Starts the cursor over these rows, before the first one.</summary>
         public void reincio(ref List<DataRow> filas)
         {
             registros = filas;
-            indice = registros.Count > 0 ? 0 : -1;
+            indice = -1;
         }
 
         public int RowCount()
@@ -35,7 +36,7 @@ namespace correccionDigi
         }
 
         /// <summary>
-        /// Moves the cursor: 0/1 previous/next, 2/3 twenty rows back/forward clamped at the ends,
+        /// Moves the cursor: 0/1 previous/next, 2/3 twenty rows back/forward, clamped at the ends,
         /// 4/5 first/last, -1 stays. Returns whether there is a row to stand on.
         /// </summary>
         public bool indice_mover(int direccion)
@@ -46,12 +47,10 @@ namespace correccionDigi
             switch (direccion)
             {
                 case 0:
-                    if (indice > 0)
-                        indice--;
+                    indice = Math.Max(indice - 1, 0);
                     break;
                 case 1:
-                    if (indice < ultimo)
-                        indice++;
+                    indice = Math.Min(indice + 1, ultimo);
                     break;
                 case 2:
                     indice = indice > 20 ? indice - 20 : 0;
@@ -66,7 +65,7 @@ namespace correccionDigi
                     indice = ultimo;
                     break;
             }
-            return indice >= 0 && indice <= ultimo;
+            return true;
         }
 
         public object registro_buscaID(string id)

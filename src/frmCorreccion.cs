@@ -139,7 +139,7 @@ namespace correccionDigi
             cmd.CommandType = CommandType.Text;
             cmd.Connection = conexion;
             conexion.Open();
-            object tipo = cmd.ExecuteScalar();
+            object tipo = Convert.ToString(cmd.ExecuteScalar());
             conexion.Close();
             // Only the exact value "Diario" selects Diario. NULL and any other value default the
             // radio buttons to Historias.

@@ -30,6 +30,8 @@ namespace correccionDigi.Tests
         public static readonly string Programa = AppDomain.CurrentDomain.BaseDirectory;
         public static readonly string Cadena;
         public static frmContenedorMDI Contenedor;
+        /// <summary>What the program's windows threw outside a test's own calls.</summary>
+        public static readonly List<Exception> Errores = new List<Exception>();
         static readonly Process servidor;
         static Control invocador;
         static int ultimoLote;
@@ -67,7 +69,8 @@ namespace correccionDigi.Tests
             frmContenedorMDI contenedor = null;
             var hilo = new Thread(() =>
             {
-                Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+                Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+                Application.ThreadException += (s, e) => Errores.Add(e.Exception);
                 inv = new Control();
                 inv.CreateControl();
                 contenedor = My.MyProject.Forms.frmContenedorMDI;
@@ -318,6 +321,9 @@ namespace correccionDigi.Tests
         public void Dispose()
         {
             Entorno.CerrarVentanas();
+            var errores = Entorno.EnUI(() => Entorno.Errores.ToArray());
+            Entorno.EnUI(Entorno.Errores.Clear);
+            Assert.Empty(errores);
         }
     }
 }
