@@ -4,7 +4,7 @@
 set -euo pipefail
 raiz=$(cd "$(dirname "$0")" && pwd)
 base=$(realpath -m "${1:-$raiz/produccion.db}")
-dotnet build "$raiz/src" -c Release -v q -nologo
+dotnet build "$raiz/src" -c Release -v q -nologo -clp:ErrorsOnly
 python3 "$raiz/stubs/sqlserver/tds_server.py" --port 1433 "$base" &
 servidor=$!
 trap 'kill $servidor' EXIT

@@ -47,7 +47,12 @@ namespace correccionDigi.Tests
             int puerto = ((IPEndPoint)escucha.LocalEndpoint).Port;
             escucha.Stop();
             servidor = Process.Start(new ProcessStartInfo("/bin/sh", $"-c 'exec python3 \"{raiz}/stubs/sqlserver/tds_server.py\" --port {puerto} \"{Carpeta}/produccion.db\" > \"{Carpeta}/servidor.log\" 2>&1'") { UseShellExecute = false });
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => servidor.Kill();
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+            {
+                servidor.Kill();
+                servidor.WaitForExit();
+                Directory.Delete(Carpeta, true);
+            };
             Cadena = $"Data Source=localhost,{puerto};Initial Catalog=Produccion;User ID=pruebas;Password=pruebas";
             for (int i = 0; ; i++)
                 try { new TcpClient("127.0.0.1", puerto).Close(); break; }
