@@ -302,10 +302,7 @@ namespace correccionDigi.Tests
         {
             var lote = NuevoLote(24001);
             var frm = AbrirCorreccion(lote);
-            Size? mostrada = null;
-            EnUI(() => Dialogos.Al<frmZoom>(z => { mostrada = z.PictureBox1.Image.Size; z.Close(); }));
-            Tecla(frm.grdDocumentos, Keys.Multiply);
-            Assert.Equal(new Size(200, 300), mostrada);
+            Assert.Equal(new Size(200, 300), Zoom(frm.grdDocumentos));
 
             var vista = typeof(AxImgeditLibCtl.AxImgEdit).GetField("view", BindingFlags.NonPublic | BindingFlags.Instance);
             EnUI(() =>

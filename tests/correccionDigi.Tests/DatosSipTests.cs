@@ -20,13 +20,10 @@ namespace correccionDigi.Tests
 
         static DatosSipTests()
         {
-            string raiz = Programa;
-            while (!Directory.Exists(Path.Combine(raiz, "stubs")))
-                raiz = Path.GetDirectoryName(raiz.TrimEnd('/'));
             using (var conexion = new SqliteConnection("Data Source=" + his))
             {
                 conexion.Open();
-                new SqliteCommand(File.ReadAllText(Path.Combine(raiz, "stubs", "LibreriaCadenaProduccion", "his_schema.sql")) + @";
+                new SqliteCommand(File.ReadAllText(Path.Combine(Raiz, "stubs", "LibreriaCadenaProduccion", "his_schema.sql")) + @";
                     insert into clientes values (1, '555', 'JUAN', 'RUIZ', null), (2, '666', 'SARA', null, 'GIL');
                     insert into hc values (7001, 1, 1, 46, 1, 2), (7002, 2, 1, 49, 3, 1);
                     insert into tipo_episodio values (1, 'URGENCIAS'), (2, 'CONSULTAS'), (3, 'HOSPITALIZACION');

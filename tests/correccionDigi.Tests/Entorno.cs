@@ -29,6 +29,8 @@ namespace correccionDigi.Tests
         public static readonly string Carpeta = Path.Combine(Path.GetTempPath(), "correccionDigi-pruebas-" + Process.GetCurrentProcess().Id);
         public static readonly string Programa = AppDomain.CurrentDomain.BaseDirectory;
         public static readonly string Cadena;
+        /// <summary>The checkout's top folder.</summary>
+        public static readonly string Raiz;
         public static frmContenedorMDI Contenedor;
         /// <summary>What the program's windows threw outside a test's own calls.</summary>
         public static readonly List<Exception> Errores = new List<Exception>();
@@ -39,14 +41,14 @@ namespace correccionDigi.Tests
         static Entorno()
         {
             Directory.CreateDirectory(Carpeta);
-            string raiz = Programa;
-            while (!File.Exists(Path.Combine(raiz, "db", "schema.sql")))
-                raiz = Path.GetDirectoryName(raiz.TrimEnd('/'));
+            Raiz = Programa;
+            while (!File.Exists(Path.Combine(Raiz, "db", "schema.sql")))
+                Raiz = Path.GetDirectoryName(Raiz.TrimEnd('/'));
             var escucha = new TcpListener(IPAddress.Loopback, 0);
             escucha.Start();
             int puerto = ((IPEndPoint)escucha.LocalEndpoint).Port;
             escucha.Stop();
-            servidor = Process.Start(new ProcessStartInfo("/bin/sh", $"-c 'exec python3 \"{raiz}/stubs/sqlserver/tds_server.py\" --port {puerto} \"{Carpeta}/produccion.db\" > \"{Carpeta}/servidor.log\" 2>&1'") { UseShellExecute = false });
+            servidor = Process.Start(new ProcessStartInfo("/bin/sh", $"-c 'exec python3 \"{Raiz}/stubs/sqlserver/tds_server.py\" --port {puerto} \"{Carpeta}/produccion.db\" > \"{Carpeta}/servidor.log\" 2>&1'") { UseShellExecute = false });
             AppDomain.CurrentDomain.ProcessExit += (s, e) =>
             {
                 servidor.Kill();
@@ -246,6 +248,15 @@ namespace correccionDigi.Tests
                 grid.CurrentCell = grid[0, fila];
                 alHacerClic.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
             });
+        }
+
+        /// <summary>Presses * in the grid and gives the size of the image the zoom window shows.</summary>
+        public static Size? Zoom(DataGridView grid)
+        {
+            Size? mostrada = null;
+            EnUI(() => Dialogos.Al<frmZoom>(z => { mostrada = z.PictureBox1.Image.Size; z.Close(); }));
+            Tecla(grid, Keys.Multiply);
+            return mostrada;
         }
 
         public static void Pulsar(ctrlBotonPequenyo boton) => EnUI(() => ((Button)boton.Controls[0]).PerformClick());

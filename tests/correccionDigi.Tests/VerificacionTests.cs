@@ -147,10 +147,7 @@ namespace correccionDigi.Tests
         {
             var lote = NuevoLote(7001);
             var frm = AbrirVerificacion(lote);
-            Size? mostrada = null;
-            EnUI(() => Dialogos.Al<frmZoom>(z => { mostrada = z.PictureBox1.Image.Size; z.Close(); }));
-            Tecla(frm.grdDocumentos, Keys.Multiply);
-            Assert.Equal(new Size(200, 300), mostrada);
+            Assert.Equal(new Size(200, 300), Zoom(frm.grdDocumentos));
         }
 
         [Fact]
