@@ -288,12 +288,38 @@ namespace correccionDigi.Tests
 
         public static void Al(Func<Form, bool> es, Action<Form> accion) => pendientes.Add((es, accion));
 
-        /// <summary>The file dialog: types the path and opens it.</summary>
-        public static void AlAbrir(string ruta) => Al(f => f.GetType().Name == "DialogForm", f =>
+        /// <summary>The file dialog, once its list is filled: types the path and opens it.</summary>
+        public static void AlAbrir(string ruta) => Al(f => f.GetType().Name == "DialogForm" && ListaLlena(f), f =>
         {
             Controles(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = ruta;
             Controles(f).OfType<Button>().First(b => b.Text == "Open").PerformClick();
         });
+
+        static ListView listaLlena;
+
+        /// <summary>
+        /// Whether the file dialog has finished filling its list, as a person waits for it to.
+        /// Mono's makes the thumbnails of the folder's images on a thread that, holding a lock,
+        /// waits for the UI thread to draw each one, and Open takes that lock on the UI thread:
+        /// Open while that thread runs blocks both. Filled is every image's thumbnail made and the
+        /// lock free at two checks in a row (the thread takes the lock right after a thumbnail).
+        /// </summary>
+        static bool ListaLlena(Form dialogo)
+        {
+            const BindingFlags miembros = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+            var lista = Controles(dialogo).OfType<ListView>().Single();
+            object creador = lista.GetType().GetField("thumbCreator", miembros).GetValue(lista);
+            object cerrojo = creador?.GetType().GetField("lockobject", miembros).GetValue(creador);
+            bool libre = cerrojo == null || Monitor.TryEnter(cerrojo);
+            if (libre && cerrojo != null)
+                Monitor.Exit(cerrojo);
+            bool hechas = lista.Items.Cast<ListViewItem>()
+                .Select(i => i.GetType().GetProperty("FSEntry", miembros).GetValue(i))
+                .All(e => !(bool)e.GetType().GetMethod("IsImageFile", miembros).Invoke(e, null) || e.GetType().GetProperty("Image", miembros).GetValue(e) != null);
+            bool antes = listaLlena == lista;
+            listaLlena = libre && hechas ? lista : null;
+            return antes && listaLlena == lista;
+        }
 
         public static IEnumerable<Control> Controles(Control padre) => padre.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controles(c)));
 
