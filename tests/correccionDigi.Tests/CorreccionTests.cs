@@ -80,6 +80,24 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
+        public void J12_tras_un_boton_y_su_dialogo_el_clic_en_una_fila_devuelve_las_teclas_a_la_lista()
+        {
+            var lote = NuevoLote(12101, 12102, 12103, 12104);
+            Incidencia(lote, 2);
+            Incidencia(lote, 4);
+            var frm = AbrirCorreccion(lote);
+            var grid = frm.grdDocumentos;
+            bool cancelado = false;
+            EnUI(() => Dialogos.Al<frmInsercionDocumento>(f => { f.btnCancelar.PerformClick(); cancelado = true; }));
+            ClicEnX(frm.bntAnyadir);
+            Esperar(() => cancelado && !Application.OpenForms.OfType<frmInsercionDocumento>().Any());
+            ClicEnX(grid, 1);
+            Esperar(() => grid.CurrentRow.Index == 1);
+            EnX("key Down");
+            Esperar(() => grid.CurrentRow.Index == 3);
+        }
+
+        [Fact]
         public void J13_las_teclas_marcan_incidencias_DIGI_y_Num0_las_corrige()
         {
             var lote = NuevoLote(13001);

@@ -240,6 +240,29 @@ namespace correccionDigi.Tests
             });
         }
 
+        /// <summary>
+        /// Real input through the X server (xdotool), which Mono hands to the control it holds
+        /// focused, as it does an operator's keys. SendKeys cannot stand in for it here: it sends to
+        /// Mono's active window, which stays unset without a window manager.
+        /// </summary>
+        public static void EnX(string argumentos)
+        {
+            using (var xdotool = Process.Start(new ProcessStartInfo("xdotool", argumentos) { UseShellExecute = false }))
+                xdotool.WaitForExit();
+        }
+
+        /// <summary>Clicks the control in its middle with the mouse, through the X server.</summary>
+        public static void ClicEnX(Control control) => ClicEnX(control, EnUI(() => control.ClientRectangle));
+
+        /// <summary>Clicks the grid's row with the mouse, through the X server.</summary>
+        public static void ClicEnX(DataGridView grid, int fila) => ClicEnX(grid, EnUI(() => grid.GetCellDisplayRectangle(2, fila, false)));
+
+        static void ClicEnX(Control control, Rectangle zona)
+        {
+            var punto = EnUI(() => control.PointToScreen(new Point(zona.X + zona.Width / 2, zona.Y + zona.Height / 2)));
+            EnX($"mousemove {punto.X} {punto.Y} click 1");
+        }
+
         /// <summary>Clicks the grid on that row.</summary>
         public static void Clic(DataGridView grid, int fila)
         {

@@ -85,6 +85,20 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
+        public void J3_tras_el_aviso_del_NHC_las_teclas_siguen_llegando_a_la_lista()
+        {
+            Ejecutar("insert into fip values (3101, '2024-01-10', 'ANA', 'GARCIA', 'LOPEZ', '1970-05-02', '111H', 'M', '1')");
+            var lote = NuevoLote(3101, 3101, 3102);
+            var grid = AbrirVerificacion(lote).grdDocumentos;
+            ClicEnX(grid, 0);
+            EnX("key End");
+            Esperar(() => Dialogos.Mensajes.Contains("El NHC introducido no es CORRECTO!") && !Application.OpenForms.OfType<Form>().Any(f => f.Modal));
+            EnX("key Up");
+            Esperar(() => grid.CurrentRow.Index == 1);
+            Assert.Equal(1L, Valor("select VerificadoDigi from documentos where IdDocumento = @id", ("@id", lote.Ids[1])));
+        }
+
+        [Fact]
         public void J4_una_tecla_de_incidencia_la_marca_y_Num0_la_quita()
         {
             var lote = NuevoLote(4001, 4002);
