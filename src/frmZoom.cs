@@ -8,7 +8,8 @@ namespace correccionDigi
         public frmZoom(ref Image imagen)
         {
             InitializeComponent();
-            PictureBox1.Image = imagen;
+            // A copy: libgdiplus does not paint a TIFF page read from a stream, and paints its copy.
+            PictureBox1.Image = new Bitmap(imagen);
         }
     }
 }

@@ -320,7 +320,7 @@ namespace correccionDigi.Tests
         {
             var lote = NuevoLote(24001);
             var frm = AbrirCorreccion(lote);
-            Assert.Equal(new Size(200, 300), Zoom(frm.grdDocumentos));
+            Assert.Equal((new Size(200, 300), true), Zoom(frm.grdDocumentos));
 
             var vista = typeof(AxImgeditLibCtl.AxImgEdit).GetField("view", BindingFlags.NonPublic | BindingFlags.Instance);
             EnUI(() =>

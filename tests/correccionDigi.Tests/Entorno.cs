@@ -273,13 +273,39 @@ namespace correccionDigi.Tests
             });
         }
 
-        /// <summary>Presses * in the grid and gives the size of the image the zoom window shows.</summary>
-        public static Size? Zoom(DataGridView grid)
+        /// <summary>
+        /// Presses * in the grid and gives the size of the image the zoom window shows and whether
+        /// the screen shows the page in it, once painted (waited for up to 5 s): its black mark
+        /// black and its white beside it not.
+        /// </summary>
+        public static (Size, bool)? Zoom(DataGridView grid)
         {
-            Size? mostrada = null;
-            EnUI(() => Dialogos.Al<frmZoom>(z => { mostrada = z.PictureBox1.Image.Size; z.Close(); }));
+            (Size, bool)? mostrada = null;
+            EnUI(() => Dialogos.Al<frmZoom>(z =>
+            {
+                bool pagina = false;
+                for (int i = 0; i < 50 && !pagina; i++)
+                {
+                    z.Refresh();
+                    Application.DoEvents();
+                    Thread.Sleep(100);
+                    pagina = NegroEnPantalla(z.PictureBox1.PointToScreen(new Point(40, 40))) && !NegroEnPantalla(z.PictureBox1.PointToScreen(new Point(100, 100)));
+                }
+                mostrada = (z.PictureBox1.Image.Size, pagina);
+                z.Close();
+            }));
             Tecla(grid, Keys.Multiply);
             return mostrada;
+        }
+
+        static bool NegroEnPantalla(Point punto)
+        {
+            using (var pixel = new Bitmap(1, 1))
+            {
+                using (var g = Graphics.FromImage(pixel))
+                    g.CopyFromScreen(punto, Point.Empty, pixel.Size);
+                return pixel.GetPixel(0, 0).R < 128;
+            }
         }
 
         public static void Pulsar(ctrlBotonPequenyo boton) => EnUI(() => ((Button)boton.Controls[0]).PerformClick());

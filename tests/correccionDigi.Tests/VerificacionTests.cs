@@ -161,7 +161,7 @@ namespace correccionDigi.Tests
         {
             var lote = NuevoLote(7001);
             var frm = AbrirVerificacion(lote);
-            Assert.Equal(new Size(200, 300), Zoom(frm.grdDocumentos));
+            Assert.Equal((new Size(200, 300), true), Zoom(frm.grdDocumentos));
         }
 
         [Fact]
