@@ -38,6 +38,7 @@ namespace correccionDigi
         	catch (Exception ex)
         	{
 		        System.Diagnostics.Debug.Print (ex.Message);
+		        throw;
         	}
         }
 
@@ -55,6 +56,7 @@ namespace correccionDigi
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.Print(ex.Message);
+                throw;
             }
         }
 
@@ -166,7 +168,7 @@ namespace correccionDigi
             catch (Exception ex)
             {
                 Debug.Print("error al leer los datos de los episodios");
-                return circuito;
+                throw;
             }
         }
         public System.Data.DataTable obtenerEpisodiosArea(int idlote, int numhistoria, string fecha, string area, string cadenaConexionProyecto)
@@ -176,15 +178,20 @@ namespace correccionDigi
             string ssql;
             try
             {
-                ssql = "Select distinct [numhistoria] ,[area],[episodio],[servicio] ,[fechaInicio] ,[fechaFin] ,[idservicio] from EPISODIOS e, servicios s where e.servicio = s.Abreviatura and fechainicio <= '" + Escapar(fecha) + " 23:59:59' and fechafin >= '" + Escapar(fecha) + " 00:00:00' and numhistoria = " + numhistoria + " order by episodio,fechainicio desc ";
-                circuito = clsAccesoDatosSQL.ejecutarSQLDirectaTable(ssql, cadenaConexionProyecto);
+                ssql = "Select distinct [numhistoria] ,[area],[episodio],[servicio] ,[fechaInicio] ,[fechaFin] ,[idservicio] from EPISODIOS e, servicios s where e.servicio = s.Abreviatura and fechainicio <= '" + Escapar(fecha) + " 23:59:59' and fechafin >= '" + Escapar(fecha) + " 00:00:00' and numhistoria = " + numhistoria + " and idlote = @idlote and area = @area order by episodio,fechainicio desc ";
+                using (var adaptador = new SqlDataAdapter(ssql, cadenaConexionProyecto))
+                {
+                    adaptador.SelectCommand.Parameters.AddWithValue("@idlote", idlote);
+                    adaptador.SelectCommand.Parameters.AddWithValue("@area", area);
+                    adaptador.Fill(circuito);
+                }
 
                 return circuito;
             }
             catch (Exception ex)
             {
                   Debug.Print("error al leer los datos de los episodios");
-                  return circuito;
+                  throw;
             }
         }
 

@@ -115,16 +115,12 @@ namespace correccionDigi {
                     DataRow fila = (Rs.Rows[0]);
                     DatosSip._numhistoria = Conversions.ToInteger((Interaction.IIf(Information.IsDBNull(fila["nhc"]), 0, (fila["nhc"]))));
                     DatosSip._nombre = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["nombre"]), 0, (fila["nombre"]))));
-                    DatosSip._apellido1 = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["apellido1"]), 0, (fila["apellido1"]))));
-                    DatosSip._apellido2 = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["apellido2"]), 0, (fila["apellido2"]))));
+                    DatosSip._apellido1 = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["apellido1"]), "", (fila["apellido1"]))));
+                    DatosSip._apellido2 = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["apellido2"]), "", (fila["apellido2"]))));
                     DatosSip._Episodio = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["epis_pk"]), 0, (fila["epis_pk"]))));
                     // A null opening date falls back to the text 01/01/1900.
                     DatosSip._fecdocu = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["epis_apertura_fech"]), "01/01/1900", (fila["epis_apertura_fech"]))));
-                    // Replace acts on the date text, so it changes every occurrence of 2020
-                    // anywhere in the string.
-                    DatosSip._fecdocu = Strings.Replace(DatosSip._fecdocu, "2020", (System.DateTime.Now.Year).ToString());
                     DatosSip._fechatermino = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["epis_cierre_fecha"]), "01/01/1900", fila["epis_cierre_fecha"])));
-                    DatosSip._fechatermino = Strings.Replace(DatosSip._fechatermino, "2020", (System.DateTime.Now.Year).ToString());
                     DatosSip._desc_servicio = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["servicio"]), 0, (fila["servicio"]))));
                     DatosSip._codigo_servicio = Conversions.ToInteger((Interaction.IIf(Information.IsDBNull(fila["codigo_servicio"]), 0, (fila["codigo_servicio"]))));
                     fila = null;

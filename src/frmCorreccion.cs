@@ -80,9 +80,8 @@ namespace correccionDigi
 
         /// <summary>
         /// Handler for the Exited event of both external programs. It re-enables the form and
-        /// reloads the current image, which may have been edited on disk. Exited is raised off the
-        /// UI thread; Form_Load sets CheckForIllegalCrossThreadCalls to false, which is what lets
-        /// these control calls run.
+        /// reloads the current image, which may have been edited on disk. Exited is raised on the
+        /// UI thread: inicializarDatos makes the form the processes' SynchronizingObject.
         /// </summary>
         public void cerrado()
         {
@@ -114,6 +113,8 @@ namespace correccionDigi
                 System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(tmpNew);
                 g.Clear(System.Drawing.Color.White);
                 tmpNew.Save(tmpTemporal, System.Drawing.Imaging.ImageFormat.Tiff);
+                g.Dispose();
+                tmpNew.Dispose();
             }
 
             // FIN
@@ -128,8 +129,6 @@ namespace correccionDigi
             SqlConnection conexion = null;
             conexion = new SqlConnection(My.MySettingsProperty.Settings.cadenaConexion);
             cmd = new SqlCommand();
-            // Cross-thread checks are turned off so the process Exited handlers can touch controls
-            // directly.
             CheckForIllegalCrossThreadCalls = false;
             ProgressBar1.Value = 0;
             ProgressBar1.Maximum = 3;
@@ -185,6 +184,8 @@ namespace correccionDigi
                 aplicacion_scan = new Process();
                 aplicacion_diseno.EnableRaisingEvents = true;
                 aplicacion_scan.EnableRaisingEvents = true;
+                aplicacion_diseno.SynchronizingObject = this;
+                aplicacion_scan.SynchronizingObject = this;
                 if (documentos_incidencia.RowCount() > 0)
                 {
                     {
@@ -619,8 +620,8 @@ namespace correccionDigi
                         ini.IniWrite(My.MySettingsProperty.Settings.pathArchivoConfigEscaner, "TIFF", "Save Compression", Conversions.ToString(4));
                         // The old hash is kept in Hash_2 before Hash is overwritten, so the UPDATE
                         // order matters. This runs even when the scan was rolled back above.
-                        ejecutarSentencia("UPDATE Documentos SET Hash_2 = Hash WHERE IdDocumento=@id", My.MySettingsProperty.Settings.cadenaConexion, new SqlParameter("@id", dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()));
-                        ejecutarSentencia("UPDATE Documentos SET Hash = @hash WHERE IdDocumento=@id", My.MySettingsProperty.Settings.cadenaConexion, new SqlParameter("@hash", (object)clsHASH_MD5.Calcular_HASH_MD5(Application.StartupPath, "md5.exe", " " + origenCorta)), new SqlParameter("@id", dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()));
+                        ejecutarSentencia("UPDATE Documentos SET Hash_2 = Hash WHERE IdDocumento=@id", frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@id", dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()));
+                        ejecutarSentencia("UPDATE Documentos SET Hash = @hash WHERE IdDocumento=@id", frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@hash", (object)clsHASH_MD5.Calcular_HASH_MD5(Application.StartupPath, "md5.exe", " " + origenCorta)), new SqlParameter("@id", dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()));
 
                         grdDocumentos.Focus();
                         break;
@@ -683,7 +684,7 @@ namespace correccionDigi
 
                 case Keys.Multiply:
                     {
-                        string ruta = imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value;
+                        string ruta = imagenes_ruta + @"\" + grdDocumentos.CurrentRow?.Cells["NomArchivo"].Value;
                         if (grdDocumentos.CurrentRow is object)
                         {
                             if (File.Exists(ruta))
@@ -691,6 +692,7 @@ namespace correccionDigi
                                 System.Drawing.Image img = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(ruta)));
                                 var frmZoom = new frmZoom(ref img);
                                 frmZoom.ShowDialog();
+                                frmZoom.Dispose();
                                 img.Dispose();
                             }
                         }
@@ -1256,7 +1258,7 @@ namespace correccionDigi
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Debug.Print("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message.ToString());
+                MessageBox.Show("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message.ToString());
             }
         }
 

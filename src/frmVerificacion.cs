@@ -553,6 +553,7 @@ public class frmVerificacion : System.Windows.Forms.Form
         g.CompositingQuality = CompositingQuality.HighQuality;
         var destRect = new Rectangle(0, 0, imagen.Width, imagen.Height);
         g.DrawImage(imagen, destRect);
+        g.Dispose();
         imagen.Dispose();
         imagen = null;
         return result;
@@ -589,6 +590,8 @@ public class frmVerificacion : System.Windows.Forms.Form
             var g = Graphics.FromImage(bmp);
             g.Clear(Color.White);
             bmp.Save(tmpTemporal, ImageFormat.Tiff);
+            g.Dispose();
+            bmp.Dispose();
         }
 
         InitializeComponent();
@@ -817,7 +820,7 @@ public class frmVerificacion : System.Windows.Forms.Form
                     if (Operators.CompareString(_fila.Cells["Incidencia"].Value.ToString(), "1", false) == 0)
                     {
                         _fila.DefaultCellStyle.BackColor = Color.Red;
-                        fuente = new Font("Microsoft Sans Serif", 8, FontStyle.Bold);
+                        fuente = _fila.Cells["Descripcion"].Style.Font ?? new Font("Microsoft Sans Serif", 8, FontStyle.Bold);
                         _fila.Cells["Descripcion"].Style.Font = fuente;
                     }
                     else if (Operators.CompareString(_fila.Cells["BarcodeDet"].Value.ToString(), "1", false) == 0)
@@ -939,18 +942,20 @@ public class frmVerificacion : System.Windows.Forms.Form
                     imagen = Image.FromStream(new MemoryStream(File.ReadAllBytes(imagen_completa)));
                     zoom = new frmZoom(ref imagen);
                     zoom.ShowDialog();
+                    zoom.Dispose();
                     imagen.Dispose();
                 }
             }
         }
         else if (Variable == Keys.Add)
         {
-            if (grdDocumentos.CurrentRow is not null)
-                imagen_rota();
+            if (grdDocumentos.CurrentRow is null)
+                return;
+            imagen_rota();
             string ruta = imagenes_ruta + "\\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
             sql = "UPDATE documentos SET girado='1' where IdDocumento='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
             var returnValue = -1;
-            if (clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue))
+            if (clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, oProyecto._obtenerCadenaConexionProyecto, ref returnValue))
             {
                 dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["girado"] = "1";
                 Application.DoEvents();
@@ -960,13 +965,13 @@ public class frmVerificacion : System.Windows.Forms.Form
             // the hash of the rotated file, so both the old and new values are kept.
             sql = "UPDATE Documentos SET Hash_2 = Hash WHERE IdDocumento='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
             returnValue = -1;
-            clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue);
+            clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, oProyecto._obtenerCadenaConexionProyecto, ref returnValue);
 
             // The hash is taken from the file on disk, so it only reflects the rotation because
             // imagen_rota saved the image first.
             sql = "UPDATE Documentos SET Hash = '" + textoSQL(clsHASH_MD5.Calcular_HASH_MD5(Application.StartupPath, "md5.exe", " " + ruta)) + "' WHERE IdDocumento='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
             returnValue = -1;
-            clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue);
+            clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, oProyecto._obtenerCadenaConexionProyecto, ref returnValue);
         }
         else if (Variable == Keys.Subtract)
         {
@@ -1124,8 +1129,9 @@ private void GuardarImagenRotada()
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message.ToString());
                     }
                 }
 
@@ -1284,7 +1290,7 @@ public static void SentenciaRecortarImagen(string nomarchivo, string @params)
         _with1.FileName = "C:\\Archivos de programa\\ImageMagick-6.8.7-Q8\\mogrify";
         // Trims the image border in place: a 40-pixel black border is added, then colours within
         // 25% of the border colour are trimmed away.
-        _with1.Arguments = " mogrify -background black -bordercolor black -border 40x40 -fuzz 25%% -trim \"" + nomarchivo + "\"";
+        _with1.Arguments = " -background black -bordercolor black -border 40x40 -fuzz 25% -trim \"" + nomarchivo + "\"";
         try
         {
             _procesoexe.Start();
@@ -1332,7 +1338,7 @@ private void CtrlBotonPequenyo1_Click(object sender, EventArgs e)
                 sql = "UPDATE " + oProyecto._NombreBaseDatos + ".dbo.lotes SET DAT='Historias' where idlote='" + textoSQL(oLote._idlote) + "'";
                 var returnValue = -1;
                 clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue);
-                var path = imagenes_ruta + "CierreLote.txt";
+                var path = imagenes_ruta + "\\" + "CierreLote.txt";
                 File.AppendAllText(path, "El usuario " + oUsuario._login + " ha forzado el cierre del lote el " + Conversions.ToString(DateTime.Now) + " \r\n");
             }
             else if (Tipo2.Checked)

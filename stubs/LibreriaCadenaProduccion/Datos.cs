@@ -95,15 +95,12 @@ namespace LibreriaCadenaProduccion.Datos.Produccion
 {
     public static class clsAccesoDatosProduccion
     {
-        /// <summary>
-        /// The batch's image folder, the project's image folder and the batch's name, ending in a
-        /// separator as a folder path.
-        /// </summary>
+        /// <summary>The batch's image folder: the project's image folder and the batch's name.</summary>
         public static string ObtenerRutaImagenes(string codigoProyecto, string idlote, string cadenaConexion)
         {
             DataRow proyecto = clsAccesoDatosSQL.consultar("select rutaImagenes, nombreBaseDatos from proyectos where codigoProyecto=@codigo", cadenaConexion, new SqlParameter("@codigo", codigoProyecto)).Rows[0];
             DataRow lote = clsAccesoDatosSQL.consultar("select nombreCompleto from " + proyecto["nombreBaseDatos"] + ".dbo.lotes where idlote=@idlote", cadenaConexion, new SqlParameter("@idlote", idlote)).Rows[0];
-            return Path.Combine(proyecto["rutaImagenes"].ToString(), lote["nombreCompleto"].ToString()) + Path.DirectorySeparatorChar;
+            return Path.Combine(proyecto["rutaImagenes"].ToString(), lote["nombreCompleto"].ToString());
         }
     }
 }

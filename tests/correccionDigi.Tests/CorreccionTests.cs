@@ -251,7 +251,7 @@ namespace correccionDigi.Tests
             Ejecutar("update documentos set Hash = 'antes' where IdDocumento = @id", ("@id", lote.Ids[0]));
             var original = File.ReadAllBytes(lote.Imagen(1));
             var frm = AbrirCorreccion(lote);
-            Tecla(frm.grdDocumentos, Keys.S);
+            ConOtraConexionGeneral(() => Tecla(frm.grdDocumentos, Keys.S));
             Esperar(() => frm.grdDocumentos.Enabled);
             Assert.Equal(original, File.ReadAllBytes(lote.Imagen(1) + ".ori"));
             Assert.Equal(new Size(1700, 2200), Tamano(lote.Imagen(1)));

@@ -24,8 +24,8 @@ namespace correccionDigi.Tests
             {
                 conexion.Open();
                 new SqliteCommand(File.ReadAllText(Path.Combine(Raiz, "stubs", "LibreriaCadenaProduccion", "his_schema.sql")) + @";
-                    insert into clientes values (1, '555', 'JUAN', 'RUIZ', null), (2, '666', 'SARA', null, 'GIL');
-                    insert into hc values (7001, 1, 1, 46, 1, 2), (7002, 2, 1, 49, 3, 1);
+                    insert into clientes values (1, '555', 'JUAN', 'RUIZ', null), (2, '666', 'SARA', null, 'GIL'), (3, '777', 'EVA', null, 'SOL');
+                    insert into hc values (7001, 1, 1, 46, 1, 2), (7002, 2, 1, 49, 3, 1), (7003, 3, 1, 46, 1, 2);
                     insert into tipo_episodio values (1, 'URGENCIAS'), (2, 'CONSULTAS'), (3, 'HOSPITALIZACION');
                     insert into servicios values (10, 'CAR', 5);
                     insert into cex values (100, 10);
@@ -33,7 +33,8 @@ namespace correccionDigi.Tests
                     insert into episodios values (1000, 1, 100, 2, '2020-03-01', '09:00', '2020-03-01', '10:00'),
                         (1001, 1, 100, 2, '2023-05-01', '09:00', '2023-05-02', '10:00'),
                         (1002, 1, 200, 3, '2022-01-01', '09:00', '2022-01-09', '10:00'),
-                        (1003, 1, 0, 1, '2021-01-01', '09:00', null, null);", conexion).ExecuteNonQuery();
+                        (1003, 1, 0, 1, '2021-01-01', '09:00', null, null),
+                        (1004, 3, 100, 2, '2020-06-01', '09:00', '2020-06-02', '10:00');", conexion).ExecuteNonQuery();
             }
             Ejecutar("insert into servicios (idservicio, Abreviatura) values (10, 'CAR')");
         }
@@ -49,6 +50,8 @@ namespace correccionDigi.Tests
             var sip = new ClsSIP();
             oracle.obtenerdatosSip(ref sip, "555", cadenaHis);
             Assert.Equal((7001, "1001", "2023-05-01", "2023-05-02", 10, "CAR"), (sip._numhistoria, sip._Episodio, sip._fecdocu, sip._fechatermino, sip._codigo_servicio, sip._desc_servicio));
+            oracle.obtenerdatosSip(ref sip, "777", cadenaHis);
+            Assert.Equal(("1004", "2020-06-01", "2020-06-02"), (sip._Episodio, sip._fecdocu, sip._fechatermino));
 
             Assert.Equal(new[] { 1001L, 1000L }, oracle.obtenerdatosEpisodiosConsultas("7001", cadenaHis).Rows.Cast<DataRow>().Select(f => (long)f["epis_pk"]));
             Assert.Equal(1002L, oracle.obtenerdatosEpisodiosHospitalizacion("7001", cadenaHis).Rows.Cast<DataRow>().Single()["epis_pk"]);
@@ -108,6 +111,9 @@ namespace correccionDigi.Tests
             sip._nombre = "JUANA";
             produccion.actualizarDatosFIPProduccion(lote.Id, sip, cadenaProyecto);
             Assert.Equal("7777 JUANA", Valor("select NumHistoria || ' ' || nombre from documentos where IdDocumento = @id", ("@id", lote.Ids[0])));
+            sip._sip = "SIP555";
+            Assert.ThrowsAny<System.Exception>(() => produccion.actualizarDatosSipProduccion(lote.Id, sip, cadenaProyecto));
+            Assert.ThrowsAny<System.Exception>(() => produccion.actualizarDatosFIPProduccion(lote.Id, sip, cadenaProyecto));
 
             var pizarra = EnUI(() => new RichTextBox());
             EnUI(() => produccion.obtenerHistoriasLote(ref historias, lote.Id, "Data Source=localhost,1;Connect Timeout=1", pizarra));
@@ -134,6 +140,8 @@ namespace correccionDigi.Tests
             Assert.Equal(1002L, hosp.Rows.Cast<DataRow>().Single()["episodio"]);
             var area = produccion.obtenerEpisodiosArea(lote.Id, 7001, "2023-05-01", "CEX", cadenaProyecto);
             Assert.Equal((1001L, 10L), (area.Rows[0]["episodio"], area.Rows[0]["idservicio"]));
+            Assert.Empty(produccion.obtenerEpisodiosArea(lote.Id, 7001, "2023-05-01", "HOSP", cadenaProyecto).Rows);
+            Assert.Empty(produccion.obtenerEpisodiosArea(lote.Id + 1, 7001, "2023-05-01", "CEX", cadenaProyecto).Rows);
         }
     }
 }

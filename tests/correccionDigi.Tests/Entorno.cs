@@ -151,6 +151,14 @@ namespace correccionDigi.Tests
             }
         }
 
+        /// <summary>Runs the action with the general connection on another server than the project's database.</summary>
+        public static void ConOtraConexionGeneral(Action accion)
+        {
+            My.MySettingsProperty.Settings["cadenaConexion"] = "Data Source=localhost,1;Connect Timeout=1";
+            try { accion(); }
+            finally { My.MySettingsProperty.Settings["cadenaConexion"] = Cadena; }
+        }
+
         /// <summary>A white 200x300 TIFF page with a black frame and a black mark near its top left corner.</summary>
         public static void Pagina(string ruta)
         {

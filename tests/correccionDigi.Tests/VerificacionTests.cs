@@ -141,7 +141,7 @@ namespace correccionDigi.Tests
             var lote = NuevoLote(6001, 6002);
             Ejecutar("update documentos set Hash = 'anterior' where IdDocumento = @id", ("@id", lote.Ids[0]));
             var frm = AbrirVerificacion(lote);
-            Tecla(frm.grdDocumentos, Keys.Add);
+            ConOtraConexionGeneral(() => Tecla(frm.grdDocumentos, Keys.Add));
             Assert.Equal(new Size(300, 200), Tamano(lote.Imagen(1)));
             Assert.True(Negro(lote.Imagen(1), 260, 40));
             Assert.Equal(1L, Valor("select girado from documentos where IdDocumento = @id", ("@id", lote.Ids[0])));
