@@ -534,13 +534,11 @@ public class frmVerificacion : System.Windows.Forms.Form
 
     public void fnc_hiloFuncion()
     {
-        System.Drawing.Image imagen = null;
         // The image is read from the path currently shown and passed by reference to subscribers
         // of cargadoImagen.
-        imagen = System.Drawing.Image.FromFile(imagen_visualizada_ruta);
+        System.Drawing.Image imagen = System.Drawing.Image.FromFile(imagen_visualizada_ruta);
         if (cargadoImagen != null)
             cargadoImagen(ref imagen);
-        imagen = null;
     }
 
     public System.Drawing.Image fnc_imagenLibera(ref System.Drawing.Image imagen)
@@ -627,8 +625,7 @@ public class frmVerificacion : System.Windows.Forms.Form
     private void Form_Load(System.Object sender, System.EventArgs e)
     {
         var cmd = new SqlCommand();
-        var cn = default(SqlConnection);
-        cn = new SqlConnection(My.MySettingsProperty.Settings.cadenaConexion);
+        var cn = new SqlConnection(My.MySettingsProperty.Settings.cadenaConexion);
         inicializarDatos();
         cmd.CommandText = "select dat from " + oProyecto._NombreBaseDatos + ".dbo.lotes WHERE idlote=@idlote";
         cmd.Parameters.AddWithValue("@idlote", oLote._idlote ?? "");
@@ -660,7 +657,7 @@ public class frmVerificacion : System.Windows.Forms.Form
         }
         catch (Exception ex)
         {
-            MessageBox.Show(ex.Message.ToString());
+            MessageBox.Show(ex.Message);
         }
     }
 
@@ -700,34 +697,34 @@ public class frmVerificacion : System.Windows.Forms.Form
             grdDocumentos.DataSource = dt_documentos;
             Text = correccionDigi.My.MyProject.Forms.frmContenedorMDI.Text + oLote._nombreCompleto + " Número Documentos " + dt_documentos.Rows.Count;
             grdDocumentos.Columns["id_lote"].Visible = true;
-            grdDocumentos.Columns["id_lote"].Width = Convert.ToInt32("40");
+            grdDocumentos.Columns["id_lote"].Width = 40;
             grdDocumentos.Columns["pagina"].Visible = true;
-            grdDocumentos.Columns["pagina"].Width = Convert.ToInt32("40");
+            grdDocumentos.Columns["pagina"].Width = 40;
             grdDocumentos.Columns["eliminada"].Visible = true;
-            grdDocumentos.Columns["eliminada"].Width = Convert.ToInt32("60");
+            grdDocumentos.Columns["eliminada"].Width = 60;
             grdDocumentos.Columns["NomArchivo"].Visible = true;
-            grdDocumentos.Columns["NomArchivo"].Width = Convert.ToInt32("83");
+            grdDocumentos.Columns["NomArchivo"].Width = 83;
             grdDocumentos.Columns["NHC"].Visible = true;
-            grdDocumentos.Columns["NHC"].Width = Convert.ToInt32("80");
+            grdDocumentos.Columns["NHC"].Width = 80;
             grdDocumentos.Columns["nombre"].Visible = true;
-            grdDocumentos.Columns["nombre"].Width = Convert.ToInt32("100");
+            grdDocumentos.Columns["nombre"].Width = 100;
             grdDocumentos.Columns["APELLIDO1"].Visible = true;
-            grdDocumentos.Columns["APELLIDO1"].Width = Convert.ToInt32("100");
+            grdDocumentos.Columns["APELLIDO1"].Width = 100;
             grdDocumentos.Columns["APELLIDO2"].Visible = true;
-            grdDocumentos.Columns["APELLIDO2"].Width = Convert.ToInt32("100");
+            grdDocumentos.Columns["APELLIDO2"].Width = 100;
             grdDocumentos.Columns["girado"].Visible = true;
-            grdDocumentos.Columns["girado"].Width = Convert.ToInt32("60");
+            grdDocumentos.Columns["girado"].Width = 60;
             grdDocumentos.Columns["ID"].Visible = false;
-            grdDocumentos.Columns["ID"].Width = Convert.ToInt32("20");
+            grdDocumentos.Columns["ID"].Width = 20;
             grdDocumentos.Columns["Incidencia"].Visible = false;
             grdDocumentos.Columns["descripcion"].Visible = true;
-            grdDocumentos.Columns["descripcion"].Width = Convert.ToInt32("150");
+            grdDocumentos.Columns["descripcion"].Width = 150;
             grdDocumentos.Columns["VerificadoDigi"].Visible = false;
-            grdDocumentos.Columns["VerificadoDigi"].Width = Convert.ToInt32("60");
+            grdDocumentos.Columns["VerificadoDigi"].Width = 60;
             grdDocumentos.Columns["CorregidoDigi"].Visible = false;
-            grdDocumentos.Columns["CorregidoDigi"].Width = Convert.ToInt32("60");
+            grdDocumentos.Columns["CorregidoDigi"].Width = 60;
             grdDocumentos.Columns["ID_incidencia"].Visible = true;
-            grdDocumentos.Columns["ID_incidencia"].Width = Convert.ToInt32("60");
+            grdDocumentos.Columns["ID_incidencia"].Width = 60;
             grdDocumentos.Columns["BarcodeDet"].Visible = false;
             grdDocumentos.Columns["Corregida"].Visible = false;
             grdDocumentos.Columns["codigo"].Visible = false;
@@ -737,9 +734,7 @@ public class frmVerificacion : System.Windows.Forms.Form
             // dt_documentos rows, which many handlers index by CurrentRow.Index.
             if (grdDocumentos.Columns.Count - 1 > 0)
             {
-                int i;
-                var loopTo = grdDocumentos.Columns.Count - 1;
-                for (i = 0; i <= loopTo; i++)
+                for (int i = 0; i < grdDocumentos.Columns.Count; i++)
                     grdDocumentos.Columns[i].SortMode = DataGridViewColumnSortMode.NotSortable;
             }
 
@@ -757,7 +752,7 @@ public class frmVerificacion : System.Windows.Forms.Form
         }
         catch (Exception ex)
         {
-            MessageBox.Show(ex.Message.ToString());
+            MessageBox.Show(ex.Message);
         }
     }
 
@@ -767,12 +762,11 @@ public class frmVerificacion : System.Windows.Forms.Form
         {
             fnc_cargaImagen();
 //la marca como verificada
-            if (Operators.CompareString(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["verificadoDigi"].ToString(), "0", false) == 0)
+            if (dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["verificadoDigi"].ToString() == "0")
             {
-                string retorno;
-                retorno = "UPDATE " + oProyecto._NombreBaseDatos + ".dbo.documentos  SET verificadoDigi='1',fechaVerificadoDigi=getdate(),usuarioVerificadoDigi='" + textoSQL(oUsuario._login) + "' WHERE ID='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
-                var returnValue = -1;
-                if (clsAccesoDatosSQL.ejecutaSQLEjecucion(retorno, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue))
+                string sql = "UPDATE " + oProyecto._NombreBaseDatos + ".dbo.documentos  SET verificadoDigi='1',fechaVerificadoDigi=getdate(),usuarioVerificadoDigi='" + textoSQL(oUsuario._login) + "' WHERE ID='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
+                var filas = -1;
+                if (clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref filas))
                     dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["verificadoDigi"] = "1";
             }
         }
@@ -787,7 +781,7 @@ public class frmVerificacion : System.Windows.Forms.Form
     {
         try
         {
-            if (grdDocumentos.CurrentRow.Cells is object)
+            if (grdDocumentos.CurrentRow.Cells != null)
             {
                 imagen_rotada = false;
                 if (File.Exists(imagenes_ruta + "\\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString()))
@@ -810,31 +804,31 @@ public class frmVerificacion : System.Windows.Forms.Form
         {
             // Guards against painting an index beyond the row count, e.g. while the data source is
             // being replaced.
-            if (e.RowIndex < Conversions.ToInteger(NewLateBinding.LateGet(NewLateBinding.LateGet(sender, null, "rows", new object[] {}, null, null, null), null, "count", new object[] {}, null, null, null)))
+            if (e.RowIndex < ((DataGridView)sender).Rows.Count)
             {
                 _fila = grdDocumentos.Rows[e.RowIndex];
                 if (_fila != null)
                 {
                     // Incidence takes precedence over the barcode and deleted colours; only one
                     // background is applied per row.
-                    if (Operators.CompareString(_fila.Cells["Incidencia"].Value.ToString(), "1", false) == 0)
+                    if (_fila.Cells["Incidencia"].Value.ToString() == "1")
                     {
                         _fila.DefaultCellStyle.BackColor = Color.Red;
                         fuente = _fila.Cells["Descripcion"].Style.Font ?? new Font("Microsoft Sans Serif", 8, FontStyle.Bold);
                         _fila.Cells["Descripcion"].Style.Font = fuente;
                     }
-                    else if (Operators.CompareString(_fila.Cells["BarcodeDet"].Value.ToString(), "1", false) == 0)
+                    else if (_fila.Cells["BarcodeDet"].Value.ToString() == "1")
                         _fila.DefaultCellStyle.BackColor = Color.LightGreen;
-                    else if (Operators.CompareString(_fila.Cells["BarcodeDet"].Value.ToString(), "3", false) == 0)
+                    else if (_fila.Cells["BarcodeDet"].Value.ToString() == "3")
                         _fila.DefaultCellStyle.BackColor = Color.LimeGreen;
-                    else if (Operators.CompareString(_fila.Cells["eliminada"].Value.ToString(), "1", false) == 0)
+                    else if (_fila.Cells["eliminada"].Value.ToString() == "1")
                         _fila.DefaultCellStyle.BackColor = Color.DarkBlue;
                 }
             }
         }
         catch (Exception ex)
         {
-            MessageBox.Show(ex.Message.ToString());
+            MessageBox.Show(ex.Message);
         }
     }
 
@@ -855,7 +849,6 @@ public class frmVerificacion : System.Windows.Forms.Form
     public bool imagen_rota()
     {
         imagen_rotada = true;
-        bool _return = default;
 
         try
         {
@@ -869,13 +862,12 @@ public class frmVerificacion : System.Windows.Forms.Form
             imagen_rotada = false;
         }
 
-        return _return;
+        return false;
     }
 
     public bool imagen_contrarota()
     {
         imagen_rotada = true;
-        bool _return = default;
 
         try
         {
@@ -889,7 +881,7 @@ public class frmVerificacion : System.Windows.Forms.Form
             imagen_rotada = false;
         }
 
-        return _return;
+        return false;
     }
 
     private void grdDocumentos_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -903,36 +895,36 @@ public class frmVerificacion : System.Windows.Forms.Form
         // does not write the counter on each press; "+" writes girado itself below.
         if (e.KeyCode != Keys.Add)
             GuardarImagenRotada();
-        Keys Variable = e.KeyCode;
-        if (Variable == Keys.Up)
+        Keys tecla = e.KeyCode;
+        if (tecla == Keys.Up)
         moverRegistro(0);
         else
-        if (Variable == Keys.Down)
+        if (tecla == Keys.Down)
         moverRegistro(1);
         else
-        if (Variable == Keys.Home)
+        if (tecla == Keys.Home)
         moverRegistro(4);
         else
-        if (Variable == Keys.End)
+        if (tecla == Keys.End)
         moverRegistro(5);
         else
-        if (Variable == Keys.Prior)
+        if (tecla == Keys.Prior)
         moverRegistro(2);
         else
-        if (Variable == Keys.Next)
+        if (tecla == Keys.Next)
         moverRegistro(3);
         else
-        if (Variable == Keys.NumPad0)
+        if (tecla == Keys.NumPad0)
         {
             clsAccesoDatosDocumento.DesmarcarInicidencia(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString(), My.MySettingsProperty.Settings.cadenaConexion, oProyecto._NombreBaseDatos);
             fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
         }
-        else if (Variable == Keys.NumPad4)
+        else if (tecla == Keys.NumPad4)
         {
             clsAccesoDatosDocumento.EliminarDocumento(oProyecto._obtenerCadenaConexionProyecto, dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["id_lote"].ToString(), dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["pagina"].ToString());
             fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
         }
-        else if (Variable == Keys.Multiply)
+        else if (tecla == Keys.Multiply)
         {
             imagen_completa = imagenes_ruta + "\\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
             if (grdDocumentos.CurrentRow is not null)
@@ -947,15 +939,15 @@ public class frmVerificacion : System.Windows.Forms.Form
                 }
             }
         }
-        else if (Variable == Keys.Add)
+        else if (tecla == Keys.Add)
         {
             if (grdDocumentos.CurrentRow is null)
                 return;
             imagen_rota();
             string ruta = imagenes_ruta + "\\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value.ToString();
             sql = "UPDATE documentos SET girado='1' where IdDocumento='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
-            var returnValue = -1;
-            if (clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, oProyecto._obtenerCadenaConexionProyecto, ref returnValue))
+            var filas = -1;
+            if (clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, oProyecto._obtenerCadenaConexionProyecto, ref filas))
             {
                 dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["girado"] = "1";
                 Application.DoEvents();
@@ -964,16 +956,16 @@ public class frmVerificacion : System.Windows.Forms.Form
             // Order matters: the previous hash is copied to Hash_2 before Hash is overwritten with
             // the hash of the rotated file, so both the old and new values are kept.
             sql = "UPDATE Documentos SET Hash_2 = Hash WHERE IdDocumento='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
-            returnValue = -1;
-            clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, oProyecto._obtenerCadenaConexionProyecto, ref returnValue);
+            filas = -1;
+            clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, oProyecto._obtenerCadenaConexionProyecto, ref filas);
 
             // The hash is taken from the file on disk, so it only reflects the rotation because
             // imagen_rota saved the image first.
             sql = "UPDATE Documentos SET Hash = '" + textoSQL(clsHASH_MD5.Calcular_HASH_MD5(Application.StartupPath, "md5.exe", " " + ruta)) + "' WHERE IdDocumento='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
-            returnValue = -1;
-            clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, oProyecto._obtenerCadenaConexionProyecto, ref returnValue);
+            filas = -1;
+            clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, oProyecto._obtenerCadenaConexionProyecto, ref filas);
         }
-        else if (Variable == Keys.Subtract)
+        else if (tecla == Keys.Subtract)
         {
             if (grdDocumentos.CurrentRow is not null)
             {
@@ -1006,8 +998,8 @@ private void GuardarImagenRotada()
                 sql = "UPDATE " + oProyecto._NombreBaseDatos + ".dbo.documentos SET girado='1' where iddocumento='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
             else
                 sql = "UPDATE " + oProyecto._NombreBaseDatos + ".dbo.documentos SET girado=girado + 1 where iddocumento='" + textoSQL(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()) + "'";
-            var returnValue = -1;
-            if (clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue))
+            var filas = -1;
+            if (clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref filas))
                 dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["girado"] = "1";
         }
     }
@@ -1088,11 +1080,11 @@ private void GuardarImagenRotada()
                 // Demographic data is fetched only when name and both surnames are all empty,
                 // which is what the grid shows when FIP has no row for this NHC (the subqueries
                 // return NULL, shown as an empty string).
-                if (Operators.CompareString(apellido1, "", false) == 0 & Operators.CompareString(apellido2, "", false) == 0 & Operators.CompareString(nombre, "", false) == 0)
+                if (apellido1 == "" & apellido2 == "" & nombre == "")
                 {
                     try
                     {
-                        if (Operators.CompareString(txtNHC.Text, "", false) != 0)
+                        if (txtNHC.Text != "")
                         {
                             long numeroNHC;
                             System.Data.DataTable datostabla = null;
@@ -1112,8 +1104,8 @@ private void GuardarImagenRotada()
                                 // column names, so it depends on FIP's column order matching this
                                 // sequence.
                                 var insercion = "INSERT INTO FIP VALUES(" + textoSQL(datostabla.Rows[0]["numhistoria"]) + ",'" + textoSQL(datostabla.Rows[0]["fechaEntrada"]) + "','" + textoSQL(datostabla.Rows[0]["NOMBRE"]) + "','" + textoSQL(datostabla.Rows[0]["APELLIDO1"]) + "','" + textoSQL(datostabla.Rows[0]["APELLIDO2"]) + "','" + textoSQL(datostabla.Rows[0]["FECNAC"]) + "','" + textoSQL(datostabla.Rows[0]["DNI"]) + "','" + textoSQL(datostabla.Rows[0]["SEXO"]) + "','" + textoSQL(datostabla.Rows[0]["SIP"]) + "')";
-                                var returnValue = -1;
-                                clsAccesoDatosSQL.ejecutaSQLEjecucion(insercion, oProyecto._obtenerCadenaConexionProyecto, ref returnValue);
+                                var filas = -1;
+                                clsAccesoDatosSQL.ejecutaSQLEjecucion(insercion, oProyecto._obtenerCadenaConexionProyecto, ref filas);
 
                                 // Only the visible grid cells are updated, not a reload, so the
                                 // selected row and scroll position are kept.
@@ -1131,7 +1123,7 @@ private void GuardarImagenRotada()
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(ex.Message.ToString());
+                        MessageBox.Show(ex.Message);
                     }
                 }
 
@@ -1208,8 +1200,8 @@ private void cmdCerrarlote_click(object sender, System.EventArgs e)
             if (Tipo1.Checked)
             {
                 sql = "UPDATE " + oProyecto._NombreBaseDatos + ".dbo.lotes SET DAT='Historias' where idlote='" + textoSQL(oLote._idlote) + "'";
-                var returnValue = -1;
-                clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue);
+                var filas = -1;
+                clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref filas);
                 dt_nhc = null;
                 dt_docDisp = null;
                 //-- Validemos si todos los NHC traen asociada una imagen
@@ -1234,8 +1226,8 @@ private void cmdCerrarlote_click(object sender, System.EventArgs e)
             else if (Tipo2.Checked)
             {
                 sql = "UPDATE " + oProyecto._NombreBaseDatos + ".dbo.lotes SET DAT='Diario' where idlote='" + textoSQL(oLote._idlote) + "'";
-                var returnValue = -1;
-                clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue);
+                var filas = -1;
+                clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref filas);
             }
 
             // When the close fails the form stays open and the shared project, batch and document
@@ -1273,24 +1265,22 @@ private void cmdCerrarlote_click(object sender, System.EventArgs e)
         }
         catch (Exception ex)
         {
-            MessageBox.Show(ex.Message.ToString());
+            MessageBox.Show(ex.Message);
         }
     }
 
 public static void SentenciaRecortarImagen(string nomarchivo, string @params)
     {
         Process _procesoexe = new Process();
-        string qualityImg = "0";
 
-        var _with1 = _procesoexe.StartInfo;
-        _with1.CreateNoWindow = true;
-        _with1.UseShellExecute = false;
-        _with1.RedirectStandardOutput = true;
-        _with1.WorkingDirectory = "C:\\Archivos de programa\\ImageMagick-6.8.7-Q8\\";
-        _with1.FileName = "C:\\Archivos de programa\\ImageMagick-6.8.7-Q8\\mogrify";
+        _procesoexe.StartInfo.CreateNoWindow = true;
+        _procesoexe.StartInfo.UseShellExecute = false;
+        _procesoexe.StartInfo.RedirectStandardOutput = true;
+        _procesoexe.StartInfo.WorkingDirectory = "C:\\Archivos de programa\\ImageMagick-6.8.7-Q8\\";
+        _procesoexe.StartInfo.FileName = "C:\\Archivos de programa\\ImageMagick-6.8.7-Q8\\mogrify";
         // Trims the image border in place: a 40-pixel black border is added, then colours within
         // 25% of the border colour are trimmed away.
-        _with1.Arguments = " -background black -bordercolor black -border 40x40 -fuzz 25% -trim \"" + nomarchivo + "\"";
+        _procesoexe.StartInfo.Arguments = " -background black -bordercolor black -border 40x40 -fuzz 25% -trim \"" + nomarchivo + "\"";
         try
         {
             _procesoexe.Start();
@@ -1299,11 +1289,11 @@ public static void SentenciaRecortarImagen(string nomarchivo, string @params)
         }
         catch (ExecutionEngineException ex)
         {
-            Debug.Print("Error,no se ha podido reconocer el fichero en el destino.\r" + ex.Message.ToString());
+            Debug.Print("Error,no se ha podido reconocer el fichero en el destino.\r" + ex.Message);
         }
         catch (Exception ex)
         {
-            Debug.Print("Error, no se ha podido reconocer el fichero en el destino.\r" + ex.Message.ToString());
+            Debug.Print("Error, no se ha podido reconocer el fichero en el destino.\r" + ex.Message);
         }
     }
 
@@ -1336,16 +1326,16 @@ private void CtrlBotonPequenyo1_Click(object sender, EventArgs e)
             if (Tipo1.Checked)
             {
                 sql = "UPDATE " + oProyecto._NombreBaseDatos + ".dbo.lotes SET DAT='Historias' where idlote='" + textoSQL(oLote._idlote) + "'";
-                var returnValue = -1;
-                clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue);
+                var filas = -1;
+                clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref filas);
                 var path = imagenes_ruta + "\\" + "CierreLote.txt";
                 File.AppendAllText(path, "El usuario " + oUsuario._login + " ha forzado el cierre del lote el " + Conversions.ToString(DateTime.Now) + " \r\n");
             }
             else if (Tipo2.Checked)
             {
                 sql = "UPDATE " + oProyecto._NombreBaseDatos + ".dbo.lotes SET DAT='Diario' where idlote='" + textoSQL(oLote._idlote) + "'";
-                var returnValue = -1;
-                clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref returnValue);
+                var filas = -1;
+                clsAccesoDatosSQL.ejecutaSQLEjecucion(sql, My.MySettingsProperty.Settings.cadenaConexion, ref filas);
             }
 
             if (clsAccesoDatosLote.CerrarLoteVerificacion(oUsuario._login, oLote._idlote, oProyecto._obtenerCadenaConexionProyecto) == false)
@@ -1379,7 +1369,7 @@ private void CtrlBotonPequenyo1_Click(object sender, EventArgs e)
         }
         catch (Exception ex)
         {
-            MessageBox.Show(ex.Message.ToString());
+            MessageBox.Show(ex.Message);
         }
     }
 }
