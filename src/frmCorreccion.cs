@@ -89,17 +89,9 @@ namespace correccionDigi
             imagen_muestra(imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value);
         }
 
-        private static List<WeakReference> __ENCList = new List<WeakReference>();
-
         public frmCorreccion()
         {
             Load += Form_Load;
-            {
-                var withBlock = __ENCList;
-                lock (withBlock)
-                    __ENCList.Add(new WeakReference(this));
-            }
-
 
             // INICIO CODIGO PROPIO PARA MARCAR INCIDENCIAS EN DIGI
             incidencias_tipo = "DIGI";
@@ -125,10 +117,8 @@ namespace correccionDigi
 
         private void Form_Load(object sender, System.EventArgs e)
         {
-            SqlCommand cmd;
-            SqlConnection conexion = null;
-            conexion = new SqlConnection(My.MySettingsProperty.Settings.cadenaConexion);
-            cmd = new SqlCommand();
+            var conexion = new SqlConnection(My.MySettingsProperty.Settings.cadenaConexion);
+            var cmd = new SqlCommand();
             CheckForIllegalCrossThreadCalls = false;
             ProgressBar1.Value = 0;
             ProgressBar1.Maximum = 3;
@@ -138,11 +128,11 @@ namespace correccionDigi
             cmd.CommandType = CommandType.Text;
             cmd.Connection = conexion;
             conexion.Open();
-            object tipo = Convert.ToString(cmd.ExecuteScalar());
+            string tipo = Convert.ToString(cmd.ExecuteScalar());
             conexion.Close();
             // Only the exact value "Diario" selects Diario. NULL and any other value default the
             // radio buttons to Historias.
-            if (Operators.ConditionalCompareObjectEqual(tipo, "Diario", false))
+            if (tipo == "Diario")
             {
                 Tipo2.Checked = true;
                 Tipo1.Checked = false;
@@ -189,12 +179,11 @@ namespace correccionDigi
                 if (documentos_incidencia.RowCount() > 0)
                 {
                     {
-                        var withBlock = documentos_incidencia;
-                        withBlock.indice_situa(0);
+                        documentos_incidencia.indice_situa(0);
                         // Once the grid is loaded, it is positioned on the first incidence row, if
                         // any. That row is then displayed through moverRegistro(-1), which leaves
                         // the selection where it is.
-                        List<DataGridViewRow> lista = grdDocumentos.Rows.Cast<object>().Select(r => (DataGridViewRow)r).Where(grid => grid.Cells["ID"].Value.ToString() == documentos_incidencia.indice_campo("ID")).ToList();
+                        List<DataGridViewRow> lista = grdDocumentos.Rows.Cast<DataGridViewRow>().Where(grid => grid.Cells["ID"].Value.ToString() == documentos_incidencia.indice_campo("ID")).ToList();
 
                         // posiciona el foco sobre la fila correspondiente al indice
                         if (lista.Count > 0)
@@ -208,7 +197,7 @@ namespace correccionDigi
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -242,43 +231,43 @@ namespace correccionDigi
                 grdDocumentos.DataSource = dt_documentos;
                 Text = My.MyProject.Forms.frmContenedorMDI.Text + (frmContenedorMDI.oLote._nombreCompleto + " Número Documentos " + dt_documentos.Rows.Count);
                 grdDocumentos.Columns["id_lote"].Visible = true;
-                grdDocumentos.Columns["id_lote"].Width = Conversions.ToInteger("40");
+                grdDocumentos.Columns["id_lote"].Width = 40;
                 grdDocumentos.Columns["pagina"].Visible = true;
-                grdDocumentos.Columns["pagina"].Width = Conversions.ToInteger("40");
+                grdDocumentos.Columns["pagina"].Width = 40;
                 grdDocumentos.Columns["eliminada"].Visible = true;
-                grdDocumentos.Columns["eliminada"].Width = Conversions.ToInteger("60");
+                grdDocumentos.Columns["eliminada"].Width = 60;
                 grdDocumentos.Columns["NomArchivo"].Visible = true;
-                grdDocumentos.Columns["NomArchivo"].Width = Conversions.ToInteger("83");
+                grdDocumentos.Columns["NomArchivo"].Width = 83;
 
                 grdDocumentos.Columns["NHC"].Visible = true;
-                grdDocumentos.Columns["NHC"].Width = Conversions.ToInteger("80");
+                grdDocumentos.Columns["NHC"].Width = 80;
 
                 // INICIO CODIGO PROPIO DIGI. APARECE EL NOMBRE DEL PACIENTE
                 grdDocumentos.Columns["nombre"].Visible = true;
-                grdDocumentos.Columns["nombre"].Width = Conversions.ToInteger("100");
+                grdDocumentos.Columns["nombre"].Width = 100;
 
                 grdDocumentos.Columns["APELLIDO1"].Visible = true;
-                grdDocumentos.Columns["APELLIDO1"].Width = Conversions.ToInteger("100");
+                grdDocumentos.Columns["APELLIDO1"].Width = 100;
 
                 grdDocumentos.Columns["APELLIDO2"].Visible = true;
-                grdDocumentos.Columns["APELLIDO2"].Width = Conversions.ToInteger("100");
+                grdDocumentos.Columns["APELLIDO2"].Width = 100;
                 // FIN
 
                 grdDocumentos.Columns["girado"].Visible = true;
-                grdDocumentos.Columns["girado"].Width = Conversions.ToInteger("60");
+                grdDocumentos.Columns["girado"].Width = 60;
                 grdDocumentos.Columns["ID"].Visible = false;
-                grdDocumentos.Columns["ID"].Width = Conversions.ToInteger("20");
+                grdDocumentos.Columns["ID"].Width = 20;
 
                 // INICIO CODIGO PROPIO PARA MARCAR INCIDENCIAS EN DIGI
                 grdDocumentos.Columns["Incidencia"].Visible = false;
                 grdDocumentos.Columns["descripcion"].Visible = true;
-                grdDocumentos.Columns["descripcion"].Width = Conversions.ToInteger("150");
+                grdDocumentos.Columns["descripcion"].Width = 150;
                 grdDocumentos.Columns["VerificadoDigi"].Visible = false;
-                grdDocumentos.Columns["VerificadoDigi"].Width = Conversions.ToInteger("60");
+                grdDocumentos.Columns["VerificadoDigi"].Width = 60;
                 grdDocumentos.Columns["CorregidoDigi"].Visible = false;
-                grdDocumentos.Columns["CorregidoDigi"].Width = Conversions.ToInteger("60");
+                grdDocumentos.Columns["CorregidoDigi"].Width = 60;
                 grdDocumentos.Columns["ID_incidencia"].Visible = true;
-                grdDocumentos.Columns["ID_incidencia"].Width = Conversions.ToInteger("60");
+                grdDocumentos.Columns["ID_incidencia"].Width = 60;
                 grdDocumentos.Columns["BarcodeDet"].Visible = false;
                 grdDocumentos.Columns["Corregida"].Visible = false;
                 grdDocumentos.Columns["codigo"].Visible = false;
@@ -289,18 +278,16 @@ namespace correccionDigi
                 grdDocumentos.Columns["DNI"].Visible = false;
                 // Column sorting is turned off because every handler indexes dt_documentos by the
                 // grid row index. A sorted view would point those handlers at the wrong DataRow.
-                var loopTo = Conversions.ToInteger(grdDocumentos.Columns.Count - 1);
-                for (int i = 0, loopTo1 = loopTo; i <= loopTo1; i++)
+                for (int i = 0; i < grdDocumentos.Columns.Count; i++)
                     grdDocumentos.Columns[i].SortMode = DataGridViewColumnSortMode.NotSortable;
                 if (grdDocumentos.RowCount > 0)
                 {
                     {
-                        var withBlock = documentos_incidencia;
                         // The incidence cursor is rebuilt from rows with Incidencia "1" that are
                         // not yet corrected, so pages fixed with Enter drop out of the navigation
                         // on the next refresh.
-                        List<DataRow> rows = dt_documentos.Rows.Cast<object>().Select(t => (DataRow)t).Where(elemento => elemento["Incidencia"].ToString() == "1" && elemento["corregidoDigi"].ToString() != "1" ).ToList();
-                        withBlock.reincio(ref rows);
+                        List<DataRow> rows = dt_documentos.Rows.Cast<DataRow>().Where(elemento => elemento["Incidencia"].ToString() == "1" && elemento["corregidoDigi"].ToString() != "1" ).ToList();
+                        documentos_incidencia.reincio(ref rows);
 
                         // posiciona el foco sobre la celda correspondiente al indice
                         if (registroId <= grdDocumentos.RowCount - 1)
@@ -321,7 +308,7 @@ namespace correccionDigi
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -353,7 +340,7 @@ namespace correccionDigi
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -372,7 +359,6 @@ namespace correccionDigi
         public object proceso_arrancar(ref Process proceso, bool arrancado, string rutaEjecutable, string argumentos = "")
         {
             {
-                var withBlock = proceso;
                 if (arrancado)
                 {
                     var f = new FileInfo(rutaEjecutable);
@@ -408,9 +394,9 @@ namespace correccionDigi
 
                         if (arrancar_proceso)
                         {
-                            if (Operators.CompareString(argumentos, "", false) != 0)
+                            if (!string.IsNullOrEmpty(argumentos))
                                 proceso.StartInfo.Arguments = argumentos;
-                            proceso.StartInfo.WorkingDirectory = (string)f.Directory.FullName;
+                            proceso.StartInfo.WorkingDirectory = f.Directory.FullName;
                             proceso.StartInfo.FileName = rutaEjecutable;
                             proceso.Start();
                             proceso.WaitForExit();
@@ -592,9 +578,9 @@ namespace correccionDigi
 
                         var ini = new clsIniArray();
                         // Save Compression is set to 1 in the scanner's INI file before the run
-                        // and reset to 4 at line 1401. Both writes must stay paired around the
+                        // and reset to 4 after it. Both writes must stay paired around the
                         // launch, or later scans keep the wrong setting.
-                        ini.IniWrite(My.MySettingsProperty.Settings.pathArchivoConfigEscaner, "TIFF", "Save Compression", Conversions.ToString(1));
+                        ini.IniWrite(My.MySettingsProperty.Settings.pathArchivoConfigEscaner, "TIFF", "Save Compression", "1");
                         Process proceso = aplicacion_scan;
                         proceso_arrancar(ref proceso, true, My.MySettingsProperty.Settings.rutaAplicacionEscaner, "/one /scan /convert=\"" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value + "\"");
                         aplicacion_scan = proceso;
@@ -617,11 +603,11 @@ namespace correccionDigi
                             fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
                         }
 
-                        ini.IniWrite(My.MySettingsProperty.Settings.pathArchivoConfigEscaner, "TIFF", "Save Compression", Conversions.ToString(4));
+                        ini.IniWrite(My.MySettingsProperty.Settings.pathArchivoConfigEscaner, "TIFF", "Save Compression", "4");
                         // The old hash is kept in Hash_2 before Hash is overwritten, so the UPDATE
                         // order matters. This runs even when the scan was rolled back above.
                         ejecutarSentencia("UPDATE Documentos SET Hash_2 = Hash WHERE IdDocumento=@id", frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@id", dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()));
-                        ejecutarSentencia("UPDATE Documentos SET Hash = @hash WHERE IdDocumento=@id", frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@hash", (object)clsHASH_MD5.Calcular_HASH_MD5(Application.StartupPath, "md5.exe", " " + origenCorta)), new SqlParameter("@id", dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()));
+                        ejecutarSentencia("UPDATE Documentos SET Hash = @hash WHERE IdDocumento=@id", frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@hash", clsHASH_MD5.Calcular_HASH_MD5(Application.StartupPath, "md5.exe", " " + origenCorta)), new SqlParameter("@id", dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString()));
 
                         grdDocumentos.Focus();
                         break;
@@ -655,22 +641,16 @@ namespace correccionDigi
                     {
                         // R - rotar con la herramienta externa
 
-                        {
-                            var withBlock = new Process();
-                            {
-                                var withBlock1 = withBlock.StartInfo;
-                                withBlock1.CreateNoWindow = true;
-                                withBlock1.UseShellExecute = false;
-                                withBlock1.RedirectStandardOutput = true;
-                                withBlock1.WorkingDirectory = Application.StartupPath;
-                                withBlock1.FileName = Application.StartupPath + @"\rotar.exe";
-                                withBlock1.Arguments = " \"" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value + "\"";
-                            }
-
-                            withBlock.Start();
-                            withBlock.WaitForExit();
-                            withBlock.Dispose();
-                        }
+                        var rotar = new Process();
+                        rotar.StartInfo.CreateNoWindow = true;
+                        rotar.StartInfo.UseShellExecute = false;
+                        rotar.StartInfo.RedirectStandardOutput = true;
+                        rotar.StartInfo.WorkingDirectory = Application.StartupPath;
+                        rotar.StartInfo.FileName = Application.StartupPath + @"\rotar.exe";
+                        rotar.StartInfo.Arguments = " \"" + imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value + "\"";
+                        rotar.Start();
+                        rotar.WaitForExit();
+                        rotar.Dispose();
                         break;
                     }
 
@@ -732,7 +712,7 @@ namespace correccionDigi
                     {
                         if (grdDocumentos.CurrentRow is object)
                         {
-                            clsAccesoDatosDocumento.MarcarIndidenciaDocumento(Conversions.ToInteger(e.KeyCode), dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString(), teclas_marcarIncidencias, My.MySettingsProperty.Settings.cadenaConexion, incidencias_tipo, frmContenedorMDI.oProyecto._NombreBaseDatos);
+                            clsAccesoDatosDocumento.MarcarIndidenciaDocumento((int)e.KeyCode, dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["ID"].ToString(), teclas_marcarIncidencias, My.MySettingsProperty.Settings.cadenaConexion, incidencias_tipo, frmContenedorMDI.oProyecto._NombreBaseDatos);
                             fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
                         }
 
@@ -751,13 +731,11 @@ namespace correccionDigi
         public void moverRegistro(int direccion)
         {
             {
-                var withBlock = ProgressBar1;
-                withBlock.Value = 0;
+                ProgressBar1.Value = 0;
                 if (grdDocumentos.CurrentRow is object)
                 {
                     {
-                        var withBlock1 = documentos_incidencia;
-                        if (withBlock1.indice_mover(direccion))
+                        if (documentos_incidencia.indice_mover(direccion))
                         {
                             if (direccion == -1)
                             {
@@ -782,7 +760,7 @@ namespace correccionDigi
                                 // The match skips rows whose ID_incidencia is "2", so the grid
                                 // cursor never lands there even when the index points at one; the
                                 // grid then keeps its previous row.
-                                List<DataGridViewRow> lista = grdDocumentos.Rows.Cast<object>().Select(grid => (DataGridViewRow)grid).Where(grid =>grid.Cells["ID_incidencia"].Value.ToString() != "2" & grid.Cells["ID"].Value.ToString() == documentos_incidencia.indice_campo("ID")).ToList();
+                                List<DataGridViewRow> lista = grdDocumentos.Rows.Cast<DataGridViewRow>().Where(grid =>grid.Cells["ID_incidencia"].Value.ToString() != "2" & grid.Cells["ID"].Value.ToString() == documentos_incidencia.indice_campo("ID")).ToList();
 
                                 // posiciona el foco sobre la fila correspondiente al indice
                                 if (lista.Count > 0)
@@ -810,7 +788,7 @@ namespace correccionDigi
         {
             try
             {
-                if (File.Exists(ruta) == true)
+                if (File.Exists(ruta))
                 {
                     PictureBox1.ClearDisplay();
                     // The control is cleared and given an empty path before the new path, which
@@ -836,7 +814,6 @@ namespace correccionDigi
         // Rota una imagen 90 grados y actualiza la base de datos
         public bool imagen_rota()
         {
-            bool imagen_rota = default;
             try
             {
                 // The rotation is saved straight onto the image file. Girado and Corregida change
@@ -858,7 +835,7 @@ namespace correccionDigi
                 Interaction.MsgBox(ex.Message, MsgBoxStyle.Critical, "Incidencia de aplicacion");
             }
 
-            return default;
+            return false;
         }
 
 
@@ -904,25 +881,21 @@ namespace correccionDigi
                 // If the selection is cancelled, the whole UI thread ends.
                 var frm = new frmCorreccion();
                 frm.Text = frmContenedorMDI.oProyecto._CodigoProyecto + " :: " + frmContenedorMDI.oProyecto._nombreProyecto + " Usuario: " + frmContenedorMDI.oUsuario._nombre;
-                {
-                    var withBlock = frm;
-                    withBlock.MdiParent = My.MyProject.Forms.frmContenedorMDI;
-                    withBlock.WindowState = FormWindowState.Maximized;
-                    withBlock.Show();
-                }
+                frm.MdiParent = My.MyProject.Forms.frmContenedorMDI;
+                frm.WindowState = FormWindowState.Maximized;
+                frm.Show();
                 Close();
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
         public void fnc_registro_anadir(frmInsercionDocumento.tipoInsercion tipo)
         {
-            frmInsercionDocumento frm;
             frmCorreccion actual = this;
-            frm = new frmInsercionDocumento(ref actual, tipo);
+            var frm = new frmInsercionDocumento(ref actual, tipo);
             frm.ShowDialog();
             if (grdDocumentos.CurrentRow is object)
                 fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
@@ -939,11 +912,9 @@ namespace correccionDigi
                 return -2;
 
             {
-                var withBlock = dt_documentos;
-                int loopTo = withBlock.Rows.Count - 1;
-                for (int i = pagina; i <= loopTo; i++)
+                for (int i = pagina; i < dt_documentos.Rows.Count; i++)
                 {
-                    if (!File.Exists(imagenes_ruta + @"\" + withBlock.AsEnumerable().ElementAtOrDefault(i)["NomArchivo"].ToString()))
+                    if (!File.Exists(imagenes_ruta + @"\" + dt_documentos.Rows[i]["NomArchivo"].ToString()))
                     {
                         grdDocumentos.CurrentCell = grdDocumentos[0, i];
                         imagen_muestra(imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value);
@@ -966,14 +937,14 @@ namespace correccionDigi
                 if (index == -1)
                     fnc_registro_anadir(frmInsercionDocumento.tipoInsercion.Documento);
                 else
-                    MessageBox.Show("Hay documentos sin imagenes asociadas." + Conversions.ToString(index), "Alerta");
+                    MessageBox.Show("Hay documentos sin imagenes asociadas." + index, "Alerta");
             }
         }
 
         public void fnc_registro_mover()
         {
             string respuesta = Interaction.InputBox("Seleccione la página donde desea mover el documento seleccionado", "Mover documento", "", -1, -1);
-            if (Operators.CompareString(respuesta, "", false) == 0)
+            if (respuesta == "")
             {
                 Interaction.MsgBox("Selecciono cancelar", MsgBoxStyle.OkOnly);
             }
@@ -1048,13 +1019,7 @@ namespace correccionDigi
 
         private void CtrlCerrarlote_eClick(object sender, System.EventArgs e)
         {
-            DataTable dt_distintos = null;
-            DataTable dt_blanks = null;
-            DataTable dt_3432 = null;
-            DataTable dt_3435 = null;
             string ssql;
-            string ssql2;
-            int filas;
             try
             {
                 if (Tipo1.Checked == false)
@@ -1069,12 +1034,12 @@ namespace correccionDigi
                 if (Tipo1.Checked == true)
                 {
                     ssql = "UPDATE " + frmContenedorMDI.oProyecto._NombreBaseDatos + ".dbo.lotes SET DAT='Historias' where idlote=@idlote";
-                    ejecutarSentencia(ssql, My.MySettingsProperty.Settings.cadenaConexion, new SqlParameter("@idlote", (object)frmContenedorMDI.oLote._idlote));
+                    ejecutarSentencia(ssql, My.MySettingsProperty.Settings.cadenaConexion, new SqlParameter("@idlote", frmContenedorMDI.oLote._idlote));
                 }
                 else if (Tipo2.Checked == true)
                 {
                     ssql = "UPDATE " + frmContenedorMDI.oProyecto._NombreBaseDatos + ".dbo.lotes SET DAT='Diario' where idlote=@idlote";
-                    ejecutarSentencia(ssql, My.MySettingsProperty.Settings.cadenaConexion, new SqlParameter("@idlote", (object)frmContenedorMDI.oLote._idlote));
+                    ejecutarSentencia(ssql, My.MySettingsProperty.Settings.cadenaConexion, new SqlParameter("@idlote", frmContenedorMDI.oLote._idlote));
                 }
                 else
                 {
@@ -1107,7 +1072,7 @@ namespace correccionDigi
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1131,7 +1096,7 @@ namespace correccionDigi
         private void Button1_Click(object sender, System.EventArgs e)
         {
             string respuesta = Interaction.InputBox("Reasigne el nuevo numero de pagina al documento seleccionado", "Mover documento seleccionado", "", -1, -1);
-            if (Operators.CompareString(respuesta, "", false) == 0)
+            if (respuesta == "")
             {
                 Interaction.MsgBox("Debe de escribir un nuevo numero de página para el documento", MsgBoxStyle.Critical, "Incidencia de aplicación");
             }
@@ -1172,7 +1137,7 @@ namespace correccionDigi
 
       
                 // comprobamos que tenemos todos los valores
-                if (Operators.CompareString(txtNHC.Text, "", false) == 0)
+                if (txtNHC.Text == "")
                     ok = false;
                 else if (!long.TryParse(txtNHC.Text, out long nhc))
                     ok = false;
@@ -1184,7 +1149,7 @@ namespace correccionDigi
                 string id_documento = Conversions.ToString(dt_documentos.Rows[grdDocumentos.CurrentRow.Index]["id"]);
                 var ssql = "update documentos set numhistoria = @nhc where iddocumento = @id";
                 // NHC is validated as a long above, then parsed again for the parameter.
-                ejecutarSentencia(ssql, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@nhc", (object)long.Parse(txtNHC.Text)), new SqlParameter("@id", id_documento));
+                ejecutarSentencia(ssql, frmContenedorMDI.oProyecto._obtenerCadenaConexionProyecto, new SqlParameter("@nhc", long.Parse(txtNHC.Text)), new SqlParameter("@id", id_documento));
 
 
                 fnc_actualizaGrid(grdDocumentos.CurrentRow.Index);
@@ -1195,54 +1160,41 @@ namespace correccionDigi
         public static void SentenciaRecortarImagen(string nomarchivo, string @params)
         {
             var proceso = new Process();
-            string resultados = "0";
-            if (Operators.CompareString(@params, "0", false) == 0)
+            if (@params == "0")
             {
-                {
-                    var withBlock = proceso.StartInfo;
-                    withBlock.CreateNoWindow = true;
-                    withBlock.UseShellExecute = false;
-                    withBlock.RedirectStandardOutput = true;
-                    withBlock.WorkingDirectory = Application.StartupPath;
-                    withBlock.FileName = Application.StartupPath + @"\nconvert.exe";
-                    withBlock.Arguments = " -overwrite -out tiff -autocrop 40 0 0 0 \"" + nomarchivo + "\"";
-                }
+                proceso.StartInfo.CreateNoWindow = true;
+                proceso.StartInfo.UseShellExecute = false;
+                proceso.StartInfo.RedirectStandardOutput = true;
+                proceso.StartInfo.WorkingDirectory = Application.StartupPath;
+                proceso.StartInfo.FileName = Application.StartupPath + @"\nconvert.exe";
+                proceso.StartInfo.Arguments = " -overwrite -out tiff -autocrop 40 0 0 0 \"" + nomarchivo + "\"";
             }
-            else if (Operators.CompareString(@params, "1", false) == 0)
+            else if (@params == "1")
             {
-                {
-                    var withBlock1 = proceso.StartInfo;
-                    withBlock1.CreateNoWindow = true;
-                    withBlock1.UseShellExecute = false;
-                    withBlock1.RedirectStandardOutput = true;
-                    withBlock1.WorkingDirectory = Application.StartupPath;
-                    withBlock1.FileName = Application.StartupPath + @"\nconvert.exe";
-                    withBlock1.Arguments = " -overwrite -out tiff -autocrop 100 0 0 0 \"" + nomarchivo + "\"";
-                }
+                proceso.StartInfo.CreateNoWindow = true;
+                proceso.StartInfo.UseShellExecute = false;
+                proceso.StartInfo.RedirectStandardOutput = true;
+                proceso.StartInfo.WorkingDirectory = Application.StartupPath;
+                proceso.StartInfo.FileName = Application.StartupPath + @"\nconvert.exe";
+                proceso.StartInfo.Arguments = " -overwrite -out tiff -autocrop 100 0 0 0 \"" + nomarchivo + "\"";
             }
-            else if (Operators.CompareString(@params, "2", false) == 0)
+            else if (@params == "2")
             {
-                {
-                    var withBlock2 = proceso.StartInfo;
-                    withBlock2.CreateNoWindow = true;
-                    withBlock2.UseShellExecute = false;
-                    withBlock2.RedirectStandardOutput = true;
-                    withBlock2.WorkingDirectory = Application.StartupPath;
-                    withBlock2.FileName = Application.StartupPath + @"\nconvert.exe";
-                    withBlock2.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 0 0 0 -canvas 101%% 101%% center \"" + nomarchivo + "\"";
-                }
+                proceso.StartInfo.CreateNoWindow = true;
+                proceso.StartInfo.UseShellExecute = false;
+                proceso.StartInfo.RedirectStandardOutput = true;
+                proceso.StartInfo.WorkingDirectory = Application.StartupPath;
+                proceso.StartInfo.FileName = Application.StartupPath + @"\nconvert.exe";
+                proceso.StartInfo.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 0 0 0 -canvas 101%% 101%% center \"" + nomarchivo + "\"";
             }
-            else if (Operators.CompareString(@params, "3", false) == 0)
+            else if (@params == "3")
             {
-                {
-                    var withBlock3 = proceso.StartInfo;
-                    withBlock3.CreateNoWindow = true;
-                    withBlock3.UseShellExecute = false;
-                    withBlock3.RedirectStandardOutput = true;
-                    withBlock3.WorkingDirectory = Application.StartupPath;
-                    withBlock3.FileName = Application.StartupPath + @"\nconvert.exe";
-                    withBlock3.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 255 255 255 -autocrop 100 0 0 0 \"" + nomarchivo + "\"";
-                }
+                proceso.StartInfo.CreateNoWindow = true;
+                proceso.StartInfo.UseShellExecute = false;
+                proceso.StartInfo.RedirectStandardOutput = true;
+                proceso.StartInfo.WorkingDirectory = Application.StartupPath;
+                proceso.StartInfo.FileName = Application.StartupPath + @"\nconvert.exe";
+                proceso.StartInfo.Arguments = " -overwrite -out tiff -canvas 99%% 99%% center -autocrop 100 255 255 255 -autocrop 100 0 0 0 \"" + nomarchivo + "\"";
             }
 
             try
@@ -1254,11 +1206,11 @@ namespace correccionDigi
             }
             catch (System.ExecutionEngineException ex)
             {
-                System.Diagnostics.Debug.Print("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message.ToString());
+                System.Diagnostics.Debug.Print("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message);
             }
             catch (Exception ex)
             {
-                MessageBox.Show("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message.ToString());
+                MessageBox.Show("Error, no se ha podido reconocer el fichero en el destino." + Constants.vbCr + ex.Message);
             }
         }
 
@@ -1270,7 +1222,7 @@ namespace correccionDigi
             // outside "0" to "3" would leave StartInfo empty.
             if (ProgressBar1.Value < ProgressBar1.Maximum)
                 ProgressBar1.Increment(1);
-            SentenciaRecortarImagen(imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value, Conversions.ToString(ProgressBar1.Value));
+            SentenciaRecortarImagen(imagenes_ruta + @"\" + grdDocumentos.CurrentRow.Cells["NomArchivo"].Value, ProgressBar1.Value.ToString());
             PictureBox1.ClearDisplay();
             PictureBox1.FitTo(0);
             PictureBox1.Display();
