@@ -87,7 +87,6 @@ namespace correccionDigi
             try
             {
                 string sSQL;
-                sSQL = "insert into EPISODIOS (numhistoria,area,episodio,servicio,fechainicio,fechafin,codigo_Servicio,idlote)   values  (";
 
                 progreso.Value = 0;
                 progreso.Maximum = episodios.Rows.Count + 1;

@@ -16,27 +16,25 @@ namespace correccionDigi {
         public void comprobarEstadoIncialHistorias(Collection historias, ref string mensajeEror, string cadenaconexionOracle) {
             DataTable tablaResultadod;
             string sql = "";
-            ClshistoriaImp itemclashistoria;
             try {
-                foreach (ClshistoriaImp currentItemclashistoria in historias) {
-                    itemclashistoria = currentItemclashistoria;
+                foreach (ClshistoriaImp itemclashistoria in historias) {
                     // One query per case file. Only the first returned row is read, so a number
                     // matching several rows uses whichever row the database returns first.
                     sql = " Select codigo_archivo_pk,cod_estadoss,codigo_tipo_hc from hc where nhc = '" + EscaparLiteral(Conversions.ToString(itemclashistoria._numhistoria)) + "'";
                     tablaResultadod = clsAccesoDatosOracle.EjecutarSqlDirecta(sql, cadenaconexionOracle);
                     if (tablaResultadod.Rows.Count > 0) {
-                        DataRow fila = (tablaResultadod.Rows[0]);
+                        DataRow fila = tablaResultadod.Rows[0];
                         itemclashistoria._coleccion_historia = Conversions.ToInteger(fila["codigo_archivo_pk"]);
                         itemclashistoria._estado_historia = Conversions.ToInteger(fila["cod_estadoss"]);
                         itemclashistoria._tipo_historia = Conversions.ToInteger(fila["codigo_tipo_hc"]);
                         // A case file counts as available only when its status code is exactly 1.
                         // Any other code adds a message but does not stop the loop or skip the
                         // later checks.
-                        if ((itemclashistoria._estado_historia != 1))
+                        if (itemclashistoria._estado_historia != 1)
                             mensajeEror = mensajeEror + "\r\nError estado historia" + itemclashistoria._numhistoria + " no es disponible\r\n";
                         // Only type code 2 counts as a paper folder. One case file can collect
                         // several messages, one for each failed check.
-                        if ((itemclashistoria._tipo_historia != 2))
+                        if (itemclashistoria._tipo_historia != 2)
                             mensajeEror = mensajeEror + "\r\nError estado historia" + itemclashistoria._numhistoria + " no es con carpeta\r\n";
                         // Only collections 46, 47, 48 and 50 are exportable. To add a collection,
                         // add another case label here. Every other code, including 49, adds a
@@ -52,7 +50,6 @@ namespace correccionDigi {
                                 mensajeEror = mensajeEror + "\r\nla historia" + itemclashistoria._numhistoria + " con coleccion " + itemclashistoria._coleccion_historia + " no es coleccion exportable\r\n";
                                 break;
                         }
-                        fila = null;
                     } else {
                         // No row for this number adds a message and goes on to the next case file.
                         // Unlike the other messages, this one is not wrapped in line breaks.
@@ -87,13 +84,12 @@ namespace correccionDigi {
                 Rs = clsAccesoDatosOracle.EjecutarSqlDirecta(STRSQL, cadenaConexionOracle);
 
                 if (Rs.Rows.Count > 0) {
-                    DataRow fila = (Rs.Rows[0]);
+                    DataRow fila = Rs.Rows[0];
                     // A null case file number becomes 0. A null surname becomes an empty string.
                     DatosSip._numhistoria = Conversions.ToInteger((Interaction.IIf(Information.IsDBNull(fila["nhc"]), 0, (fila["nhc"]))));
                     DatosSip._nombre = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["nombre"]), 0, (fila["nombre"]))));
                     DatosSip._apellido1 = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["apellido1"]), "", fila["apellido1"])));
                     DatosSip._apellido2 = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["apellido2"]), "", fila["apellido2"])));
-                    fila = null;
                 }
             } catch (Exception excepcion) {
                 Debug.Print(excepcion.Message);
@@ -112,7 +108,7 @@ namespace correccionDigi {
                 Debug.Print(STRSQL);
                 Rs = clsAccesoDatosOracle.EjecutarSqlDirecta(STRSQL, cadenaConexionOracle);
                 if (Rs.Rows.Count > 0) {
-                    DataRow fila = (Rs.Rows[0]);
+                    DataRow fila = Rs.Rows[0];
                     DatosSip._numhistoria = Conversions.ToInteger((Interaction.IIf(Information.IsDBNull(fila["nhc"]), 0, (fila["nhc"]))));
                     DatosSip._nombre = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["nombre"]), 0, (fila["nombre"]))));
                     DatosSip._apellido1 = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["apellido1"]), "", (fila["apellido1"]))));
@@ -123,7 +119,6 @@ namespace correccionDigi {
                     DatosSip._fechatermino = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["epis_cierre_fecha"]), "01/01/1900", fila["epis_cierre_fecha"])));
                     DatosSip._desc_servicio = Conversions.ToString((Interaction.IIf(Information.IsDBNull(fila["servicio"]), 0, (fila["servicio"]))));
                     DatosSip._codigo_servicio = Conversions.ToInteger((Interaction.IIf(Information.IsDBNull(fila["codigo_servicio"]), 0, (fila["codigo_servicio"]))));
-                    fila = null;
                 }
             } catch (Exception excepcion) {
                 Debug.Print(excepcion.Message);
@@ -161,12 +156,11 @@ namespace correccionDigi {
         }
         /// <summary>
         /// Returns outpatient episodes (type 2) for one active case file, newest first, joined to
-        /// the visit's service. The table created at the start is replaced by the query result, so
-        /// on failure the method returns null and not that empty table.
+        /// the visit's service. It returns null if the query throws.
         /// </summary>
         public DataTable obtenerdatosEpisodiosConsultas(string nhc, string cadenaConexionOracle) {
             try {
-                DataTable Rs = new DataTable();
+                DataTable Rs;
                 string STRSQL = "select  hc.nhc,episodios.codigo_cliente,clientes.nombre,clientes.apellido1, clientes.apellido2,episodios.epis_pk,episodios.referencia_id,  episodios.epis_apertura_fech,episodios.epis_apertura_hora, episodios.epis_cierre_fecha,episodios.epis_cierre_hora, episodios.tipo_episodio_pk, tipo_episodio.tipo_episodio_desc, servicios.codigo_servicio, servicios.servicio, servicios.codigo_area "
                               + " from hc, clientes, episodios, tipo_episodio, cex, servicios "
                               + " where hc.nhc = '" + EscaparLiteral(nhc) + "'"
