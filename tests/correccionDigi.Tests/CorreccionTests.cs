@@ -31,7 +31,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J11_abrir_un_lote_toma_el_tipo_y_se_situa_en_la_primera_incidencia()
+        public void abrir_un_lote_toma_el_tipo_y_se_situa_en_la_primera_incidencia()
         {
             var lote = NuevoLote(11001, 11002, 11003);
             Ejecutar("update lotes set dat = 'Diario' where idlote = @id", ("@id", lote.Id));
@@ -45,7 +45,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J12_la_navegacion_va_por_las_incidencias_sin_corregir_y_el_clic_la_situa()
+        public void la_navegacion_va_por_las_incidencias_sin_corregir_y_el_clic_la_situa()
         {
             var lote = NuevoLote(12001, 12002, 12003, 12004, 12005, 12006);
             Incidencia(lote, 2);
@@ -80,7 +80,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J12_tras_un_boton_y_su_dialogo_el_clic_en_una_fila_devuelve_las_teclas_a_la_lista()
+        public void tras_un_boton_y_su_dialogo_el_clic_en_una_fila_devuelve_las_teclas_a_la_lista()
         {
             var lote = NuevoLote(12101, 12102, 12103, 12104);
             Incidencia(lote, 2);
@@ -98,7 +98,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J13_las_teclas_marcan_incidencias_DIGI_y_Num0_las_corrige()
+        public void las_teclas_marcan_incidencias_DIGI_y_Num0_las_corrige()
         {
             var lote = NuevoLote(13001);
             var frm = AbrirCorreccion(lote);
@@ -111,7 +111,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J14_Enter_alterna_corregida_y_la_pagina_sale_de_la_navegacion()
+        public void Enter_alterna_corregida_y_la_pagina_sale_de_la_navegacion()
         {
             var lote = NuevoLote(14001, 14002, 14003);
             Incidencia(lote, 1);
@@ -128,7 +128,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J15_Suprimir_Num4_y_Eliminar_marcan_la_pagina_borrada()
+        public void Suprimir_Num4_y_Eliminar_marcan_la_pagina_borrada()
         {
             var lote = NuevoLote(15001, 15002, 15003);
             var frm = AbrirCorreccion(lote);
@@ -141,7 +141,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J15_fnc_registro_eliminar_quita_la_pagina_y_renumera_las_siguientes()
+        public void fnc_registro_eliminar_quita_la_pagina_y_renumera_las_siguientes()
         {
             var lote = NuevoLote(15101, 15102, 15103);
             var frm = AbrirCorreccion(lote);
@@ -154,7 +154,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J16_insertar_anade_una_pagina_detras_de_la_actual_y_Anadir_comprueba_las_imagenes()
+        public void insertar_anade_una_pagina_detras_de_la_actual_y_Anadir_comprueba_las_imagenes()
         {
             var lote = NuevoLote(16001, 16002);
             var nueva = Path.Combine(Carpeta, "nueva16.tif");
@@ -174,7 +174,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J17_Modificar_escribe_el_NHC_y_exige_que_sea_numerico()
+        public void Modificar_escribe_el_NHC_y_exige_que_sea_numerico()
         {
             var lote = NuevoLote(17001);
             var frm = AbrirCorreccion(lote);
@@ -191,7 +191,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J18_F_edita_los_datos_FIP_del_paciente()
+        public void F_edita_los_datos_FIP_del_paciente()
         {
             var lote = NuevoLote(18001);
             var frm = AbrirCorreccion(lote);
@@ -215,7 +215,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J19_mas_gira_en_el_visor_y_R_con_la_herramienta()
+        public void mas_gira_en_el_visor_y_R_con_la_herramienta()
         {
             var lote = NuevoLote(19001, 19002);
             var frm = AbrirCorreccion(lote);
@@ -231,7 +231,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J20_Recortar_recorta_mas_en_cada_pulsacion()
+        public void Recortar_recorta_mas_en_cada_pulsacion()
         {
             var lote = NuevoLote(20001);
             var frm = AbrirCorreccion(lote);
@@ -245,7 +245,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J21_S_reescanea_con_copia_de_seguridad_y_actualiza_los_hash()
+        public void S_reescanea_con_copia_de_seguridad_y_actualiza_los_hash()
         {
             var lote = NuevoLote(21001);
             Ejecutar("update documentos set Hash = 'antes' where IdDocumento = @id", ("@id", lote.Ids[0]));
@@ -261,7 +261,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J21_un_escaneo_vacio_vuelve_a_la_imagen_original()
+        public void un_escaneo_vacio_vuelve_a_la_imagen_original()
         {
             var lote = NuevoLote(21101);
             var original = File.ReadAllBytes(lote.Imagen(1));
@@ -286,7 +286,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J22_E_abre_el_retocador_bloquea_la_pantalla_y_recarga_al_salir()
+        public void E_abre_el_retocador_bloquea_la_pantalla_y_recarga_al_salir()
         {
             var lote = NuevoLote(22001);
             var frm = AbrirCorreccion(lote);
@@ -297,7 +297,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J23_C_copia_la_imagen_a_la_carpeta_de_descarga()
+        public void C_copia_la_imagen_a_la_carpeta_de_descarga()
         {
             var lote = NuevoLote(23001);
             var descargas = Path.Combine(Carpeta, "descargas");
@@ -316,7 +316,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J24_zoom_y_raton_sobre_la_imagen()
+        public void zoom_y_raton_sobre_la_imagen()
         {
             var lote = NuevoLote(24001);
             var frm = AbrirCorreccion(lote);
@@ -335,7 +335,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J25_Sustituir_cambia_la_imagen_por_la_elegida()
+        public void Sustituir_cambia_la_imagen_por_la_elegida()
         {
             var lote = NuevoLote(25001);
             var nueva = Path.Combine(Carpeta, "nueva25.tif");
@@ -348,7 +348,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J26_F5_recarga_y_mover_pide_una_pagina_valida()
+        public void F5_recarga_y_mover_pide_una_pagina_valida()
         {
             var lote = NuevoLote(26001);
             var frm = AbrirCorreccion(lote);
@@ -373,7 +373,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J27_M_Rango_en_correccion()
+        public void M_Rango_en_correccion()
         {
             var lote = NuevoLote(27001, 27002);
             var frm = AbrirCorreccion(lote);
@@ -386,7 +386,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J28_cerrar_lote_lo_cierra_para_correccion_y_limpia_el_estado()
+        public void cerrar_lote_lo_cierra_para_correccion_y_limpia_el_estado()
         {
             var lote = NuevoLote(28001);
             var frm = AbrirCorreccion(lote);

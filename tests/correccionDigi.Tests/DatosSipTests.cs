@@ -40,7 +40,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J29_datos_del_paciente_y_sus_episodios_por_SIP_en_el_HIS()
+        public void datos_del_paciente_y_sus_episodios_por_SIP_en_el_HIS()
         {
             var fip = new ClsSIP();
             oracle.obtenerdatosFip(ref fip, "555", cadenaHis);
@@ -59,7 +59,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J29_los_huecos_del_HIS_y_un_HIS_inalcanzable()
+        public void los_huecos_del_HIS_y_un_HIS_inalcanzable()
         {
             var sip = new ClsSIP { _nombre = "sin tocar" };
             oracle.obtenerdatosSip(ref sip, "666", cadenaHis);
@@ -76,7 +76,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J29_comprobarEstadoIncialHistorias_explica_cada_historia_que_no_se_puede_exportar()
+        public void comprobarEstadoIncialHistorias_explica_cada_historia_que_no_se_puede_exportar()
         {
             var historias = new Collection { new ClshistoriaImp(1, "7001"), new ClshistoriaImp(1, "7002"), new ClshistoriaImp(1, "7009") };
             string mensaje = "";
@@ -90,7 +90,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J30_historias_del_lote_y_datos_SIP_en_produccion()
+        public void historias_del_lote_y_datos_SIP_en_produccion()
         {
             var lote = NuevoLote(0, 0, 30001);
             Ejecutar("update documentos set sip = 555 where idlote = @id and pagina < 3", ("@id", lote.Id));
@@ -121,7 +121,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J30_episodios_del_HIS_a_produccion_y_su_consulta_por_fecha()
+        public void episodios_del_HIS_a_produccion_y_su_consulta_por_fecha()
         {
             var lote = NuevoLote(7001);
             var pizarra = EnUI(() => new RichTextBox());

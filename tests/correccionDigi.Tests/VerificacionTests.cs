@@ -18,7 +18,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J1_el_menu_abre_la_pantalla_del_lote_elegido_y_cancelar_no_abre_nada()
+        public void el_menu_abre_la_pantalla_del_lote_elegido_y_cancelar_no_abre_nada()
         {
             var lote = NuevoLote(1001);
             var frm = AbrirVerificacion(lote);
@@ -37,7 +37,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J2_abrir_un_lote_muestra_sus_paginas_y_marca_verificada_la_actual()
+        public void abrir_un_lote_muestra_sus_paginas_y_marca_verificada_la_actual()
         {
             Ejecutar("insert into fip values (2001, '2024-01-01', 'ANA', 'GARCIA', 'LOPEZ', '1970-01-01', '111H', 'M', '9')");
             var lote = NuevoLote(2001, 2002);
@@ -53,7 +53,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J3_navegar_sigue_con_imagen_y_paciente_y_busca_el_NHC_que_falta()
+        public void navegar_sigue_con_imagen_y_paciente_y_busca_el_NHC_que_falta()
         {
             Ejecutar("insert into Solvotra_DatosDemograficos values (3002, '2024-02-02', 'LUIS', 'PEREZ', 'SANZ', '1980-01-01', '222J', 'H', '8')");
             var lote = NuevoLote(3001, 3002, 3003);
@@ -85,7 +85,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J3_tras_el_aviso_del_NHC_las_teclas_siguen_llegando_a_la_lista()
+        public void tras_el_aviso_del_NHC_las_teclas_siguen_llegando_a_la_lista()
         {
             Ejecutar("insert into fip values (3101, '2024-01-10', 'ANA', 'GARCIA', 'LOPEZ', '1970-05-02', '111H', 'M', '1')");
             var lote = NuevoLote(3101, 3101, 3102);
@@ -99,7 +99,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J4_una_tecla_de_incidencia_la_marca_y_Num0_la_quita()
+        public void una_tecla_de_incidencia_la_marca_y_Num0_la_quita()
         {
             var lote = NuevoLote(4001, 4002);
             var frm = AbrirVerificacion(lote);
@@ -115,7 +115,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J4_una_tecla_que_no_es_de_incidencia_no_marca_nada()
+        public void una_tecla_que_no_es_de_incidencia_no_marca_nada()
         {
             var lote = NuevoLote(4101);
             var frm = AbrirVerificacion(lote);
@@ -125,7 +125,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J5_Num4_marca_la_pagina_para_borrar()
+        public void Num4_marca_la_pagina_para_borrar()
         {
             var lote = NuevoLote(5001, 5002);
             var frm = AbrirVerificacion(lote);
@@ -136,7 +136,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J6_girar_guarda_el_fichero_el_contador_y_los_hash()
+        public void girar_guarda_el_fichero_el_contador_y_los_hash()
         {
             var lote = NuevoLote(6001, 6002);
             Ejecutar("update documentos set Hash = 'anterior' where IdDocumento = @id", ("@id", lote.Ids[0]));
@@ -157,7 +157,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J7_asterisco_abre_el_zoom_con_la_imagen()
+        public void asterisco_abre_el_zoom_con_la_imagen()
         {
             var lote = NuevoLote(7001);
             var frm = AbrirVerificacion(lote);
@@ -165,7 +165,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J8_M_Rango_asigna_el_NHC_hasta_la_pagina_actual()
+        public void M_Rango_asigna_el_NHC_hasta_la_pagina_actual()
         {
             var lote = NuevoLote(8001, 8002, 8003);
             var frm = AbrirVerificacion(lote);
@@ -177,7 +177,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J8_M_Rango_rechaza_un_NHC_no_numerico_y_una_pagina_pasada_la_actual()
+        public void M_Rango_rechaza_un_NHC_no_numerico_y_una_pagina_pasada_la_actual()
         {
             var lote = NuevoLote(8101, 8102);
             var frm = AbrirVerificacion(lote);
@@ -197,7 +197,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J9_cerrar_lote_Historias_con_loteado_distinto_avisa_y_no_cierra_y_cuadrado_cierra()
+        public void cerrar_lote_Historias_con_loteado_distinto_avisa_y_no_cierra_y_cuadrado_cierra()
         {
             var lote = NuevoLote(9001, 9002);
             Ejecutar("insert into loteado values (9001, @id), (9003, @id)", ("@id", lote.Id));
@@ -226,7 +226,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J9_J10_cerrar_sin_tipo_de_lote_lo_pide_y_no_cierra()
+        public void cerrar_sin_tipo_de_lote_lo_pide_y_no_cierra()
         {
             var lote = NuevoLote(9101);
             var frm = AbrirVerificacion(lote);
@@ -237,7 +237,7 @@ namespace correccionDigi.Tests
         }
 
         [Fact]
-        public void J10_forzar_cierre_cierra_sin_comprobar_y_lo_apunta()
+        public void forzar_cierre_cierra_sin_comprobar_y_lo_apunta()
         {
             var lote = NuevoLote(10001);
             Ejecutar("insert into loteado values (10002, @id)", ("@id", lote.Id));
